@@ -1,0 +1,6 @@
+public class CharactarData
+{
+	public int helmetLv;
+	public int shieldLv;
+	public int bootsLv;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Label and picture slots for one ranking row.
+/// </summary>
+public class FacebookBtnInfo : MonoBehaviour { 
+	public UILabel uiLabel_UserName;
+	public UILabel uiLabel_Score;
+	public UILabel uiLabel_Rank;
+	public UITexture uiTexture_UserPic;
+	public UISlicedSprite uiss_BackGround;
+}

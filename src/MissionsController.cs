@@ -1,0 +1,529 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class MissionsController : MonoBehaviour {
+	
+	public enum MissionList {
+		Run500,
+		Coin100,
+		Score25K,
+		Run1000,
+		Run500NoCoin,
+		Coin250,
+		Score50K,
+		StarBonus,
+		Run2500,
+		Coin500,
+		Resurrect,
+		BasicPowers,
+		Score100K,
+		Coin750,
+		Ahead,
+		Run2500NoTrip,
+		Run1000NoCoin,
+		Run5000,
+		Run5000NoTrip,
+		Score250K,
+		Resurrect2,
+		Coin1000,
+		Score500K,
+		FullPowers,
+		Char2,
+		Score1M,
+		Coin2500,
+		Char3,
+		Run10000,
+		Coin5000,
+		Score2M500K,
+		Score5M,
+		Run1MNoPowerUp,
+		Score100M,
+		NONE
+	}
+	
+	public GameController gameController;
+	
+	// mission status
+	bool
+			Score100M = false,
+			Run1MNoPowerUp = false,
+			Score5M = false,
+			Score2M500K = false,
+			Coin5000 = false,
+			Run10000 = false,
+			Char3 = false,
+			Coin2500 = false,
+			Score1M = false,
+			Char2 = false,
+			FullPowers = false,
+			Score500K = false,
+			Coin1000 = false,
+			Resurrect2 = false,
+			Score250K = false,
+			Run5000NoTrip = false,
+			Run5000 = false,
+			Run1000NoCoin = false,
+			Run2500NoTrip = false,
+			Ahead = false,
+			Run500 = false,
+			Coin100 = false,
+		    Score25K = false,
+			Run1000 = false,
+			Run500NoCoin = false,
+			Coin250 = false,
+			Score50K = false,
+			StarBonus = false,
+			Run2500 = false,
+			Coin500 = false,
+			Resurrect = false,
+			BasicPowers = false,
+			Score100K = false,
+			Coin750 = false;
+	
+	
+	public List<MissionList> accomplishedThisRun = new List<MissionList>();
+	
+	public static event System.Action<MissionList> OnMissionCompleted;
+	
+	// Use this for initialization
+	void Start () {
+		audio.volume = PlayerData.settingsSoundVolume;
+		PlayerData.OnSoundVolumeChanged += onSoundVolumeChanged;
+		
+		Score100M = PlayerData.getMission(MissionList.Score100M);
+		Run1MNoPowerUp = PlayerData.getMission(MissionList.Run1MNoPowerUp);
+		Score5M = PlayerData.getMission(MissionList.Score5M);
+		Score2M500K = PlayerData.getMission(MissionList.Score2M500K);
+		Coin5000 = PlayerData.getMission(MissionList.Coin5000);
+		Run10000 = PlayerData.getMission(MissionList.Run10000);
+		Char3 = PlayerData.getMission(MissionList.Char3);
+		Coin2500 = PlayerData.getMission(MissionList.Coin2500);
+		Score1M = PlayerData.getMission(MissionList.Score1M);
+		Char2 = PlayerData.getMission(MissionList.Char2);
+		FullPowers = PlayerData.getMission(MissionList.FullPowers);
+		Score500K = PlayerData.getMission(MissionList.Score500K);
+		Coin1000 = PlayerData.getMission(MissionList.Coin1000);
+		Resurrect2 = PlayerData.getMission(MissionList.Resurrect2);
+		Score250K = PlayerData.getMission(MissionList.Score250K);
+		Run5000NoTrip = PlayerData.getMission(MissionList.Run5000NoTrip);
+		Run5000 = PlayerData.getMission(MissionList.Run5000);
+		Run1000NoCoin = PlayerData.getMission(MissionList.Run1000NoCoin);
+		Run2500NoTrip = PlayerData.getMission(MissionList.Run2500NoTrip);
+		Ahead = PlayerData.getMission(MissionList.Ahead);
+		Run500 = PlayerData.getMission(MissionList.Run500);
+		Coin100 = PlayerData.getMission(MissionList.Coin100);
+		Score25K = PlayerData.getMission(MissionList.Score25K);
+		Run1000 = PlayerData.getMission(MissionList.Run1000);
+		Run500NoCoin = PlayerData.getMission(MissionList.Run500NoCoin);
+		Coin250 = PlayerData.getMission(MissionList.Coin250);
+		Score50K = PlayerData.getMission(MissionList.Score50K);
+		StarBonus = PlayerData.getMission(MissionList.StarBonus);
+		Run2500 = PlayerData.getMission(MissionList.Run2500);
+		Coin500 = PlayerData.getMission(MissionList.Coin500);
+		Resurrect = PlayerData.getMission(MissionList.Resurrect);
+		BasicPowers = PlayerData.getMission(MissionList.BasicPowers);
+		Score100K = PlayerData.getMission(MissionList.Score100K);
+		Coin750 = PlayerData.getMission(MissionList.Coin750);
+		
+	}
+	
+	public void checkNonGameplayMissions()
+	{
+		if(!Char3
+			&& PlayerData.numCharactersUnlocked >= 3)
+		{
+			Char3 = true;
+			missionAccomplished(MissionList.Char3);
+		}
+		
+		if(!Char2
+			&& PlayerData.numCharactersUnlocked >= 2)
+		{
+			Char2 = true;
+			missionAccomplished(MissionList.Char2);
+		}
+		
+		if(!FullPowers
+			&& PlayerData.powerupBoost >= 5
+			&& PlayerData.powerupCoinValues >= 5
+			&& PlayerData.powerupInvisibility >= 5
+			&& PlayerData.powerupMagnet >= 5
+			&& PlayerData.powerupMegaCoin >= 5)
+		{
+			FullPowers = true;
+			missionAccomplished(MissionList.FullPowers);
+		}
+		
+		if(!BasicPowers
+			&& PlayerData.powerupBoost >= 1
+			&& PlayerData.powerupCoinValues >= 1
+			&& PlayerData.powerupInvisibility >= 1
+			&& PlayerData.powerupMagnet >= 1
+			&& PlayerData.powerupMegaCoin >= 1)
+		{
+			BasicPowers = true;
+			missionAccomplished(MissionList.BasicPowers);
+		}
+	}
+	
+	// Update is called once per frame
+	
+	void Update () {
+		if(gameController.currentGameState == GameController.gameState.playing)
+		{
+			if(!Score100M
+				&& gameController.currentScore >= 100000000)
+			{
+				Score100M = true;
+				missionAccomplished(MissionList.Score100M);
+			}
+			if(!Run1MNoPowerUp
+				&& gameController.playerController.distanceTravelled >= 1000000
+				&& gameController.numPowerupsCollected <= 0)
+			{
+				Run1MNoPowerUp = true;
+				missionAccomplished(MissionList.Run1MNoPowerUp);
+			}
+			if(!Score5M
+				&& gameController.currentScore >= 5000000)
+			{
+				Score5M = true;
+				missionAccomplished(MissionList.Score5M);
+			}
+			if(!Score2M500K
+				&& gameController.currentScore >= 2500000)
+			{
+				Score2M500K = true;
+				missionAccomplished(MissionList.Score2M500K);
+			}
+			if(!Coin5000
+				&& gameController.currentCoins >= 5000)
+			{
+				Coin5000 = true;
+				missionAccomplished(MissionList.Coin5000);
+			}
+			if(!Run10000
+				&& gameController.playerController.distanceTravelled >= 10000)
+			{
+				Run10000 = true;
+				missionAccomplished(MissionList.Run10000);
+			}
+			if(!Coin2500
+				&& gameController.currentCoins >= 2500)
+			{
+				Coin2500 = true;
+				missionAccomplished(MissionList.Coin2500);
+			}
+			if(!Score1M
+				&& gameController.currentScore >= 1000000)
+			{
+				Score1M = true;
+				missionAccomplished(MissionList.Score1M);
+			}
+			if(!Score500K
+				&& gameController.currentScore >= 500000)
+			{
+				Score500K = true;
+				missionAccomplished(MissionList.Score500K);
+			}
+			if(!Coin1000
+				&& gameController.currentCoins >= 1000)
+			{
+				Coin1000 = true;
+				missionAccomplished(MissionList.Coin1000);
+			}
+			if(!Resurrect
+				&& gameController.numResurrectUsed == 1)
+			{
+				Resurrect = true;
+				missionAccomplished(MissionList.Resurrect);
+			}
+			if(!Resurrect2
+				&& gameController.numResurrectUsed == 2)
+			{
+				Resurrect2 = true;
+				missionAccomplished(MissionList.Resurrect2);
+			}
+			if(!Score250K
+				&& gameController.currentScore >= 250000)
+			{
+				Score250K = true;
+				missionAccomplished(MissionList.Score250K);
+			}
+			if(!Run5000NoTrip
+				&& gameController.playerController.distanceTravelled >= 5000
+				&& gameController.numStumbles == 0)
+			{
+				Run5000NoTrip = true;
+				missionAccomplished(MissionList.Run5000NoTrip);
+			}
+			if(!Run5000
+				&& gameController.playerController.distanceTravelled >= 5000)
+			{
+				Run5000 = true;
+				missionAccomplished(MissionList.Run5000);
+			}
+			if(!Run1000NoCoin
+				&& gameController.playerController.distanceTravelled >= 1000
+				&& gameController.currentCoins == 0)
+			{
+				Run1000NoCoin = true;
+				missionAccomplished(MissionList.Run1000NoCoin);
+			}
+			if(!Run2500NoTrip
+				&& gameController.playerController.distanceTravelled >= 2500
+				&& gameController.numStumbles == 0)
+			{
+				Run2500NoTrip = true;
+				missionAccomplished(MissionList.Run2500NoTrip);
+			}
+			if(!Ahead && gameController.isAheadUsed)
+			{
+				Ahead = true;
+				missionAccomplished(MissionList.Ahead);
+			}
+			if(!Run500
+				&& gameController.playerController.distanceTravelled >= 500)
+			{
+				Run500 = true;
+				missionAccomplished(MissionList.Run500);
+			}
+			if(!Coin100 && gameController.currentCoins >= 100)
+			{
+				Coin100 = true;
+				missionAccomplished(MissionList.Coin100);
+			}
+			if(!Score25K && gameController.currentScore >= 25000)
+			{
+				Score25K = true;
+				missionAccomplished(MissionList.Score25K);
+			}
+			if(!Run1000 && gameController.playerController.distanceTravelled >= 1000)
+			{
+				Run1000 = true;
+				missionAccomplished(MissionList.Run1000);
+			}
+			if(!Run500NoCoin && gameController.playerController.distanceTravelled >= 500 && gameController.currentCoins == 0)
+			{
+				Run500NoCoin = true;
+				missionAccomplished(MissionList.Run500NoCoin);
+			}
+			if(!Coin250 && gameController.currentCoins >= 250)
+			{
+				Coin250 = true;
+				missionAccomplished(MissionList.Coin250);
+			}
+			if(!Score50K && gameController.currentScore >= 50000)
+			{
+				Score50K = true;
+				missionAccomplished(MissionList.Score50K);
+			}
+			if(!Score100K && gameController.currentScore >= 100000)
+			{
+				Score100K = true;
+				missionAccomplished(MissionList.Score100K);
+			}
+			if(!Run2500 && gameController.playerController.distanceTravelled >= 2500)
+			{
+				Run2500 = true;
+				missionAccomplished(MissionList.Run2500);
+			}
+			if(!Coin500 && gameController.currentCoins >= 500)
+			{
+				Coin500 = true;
+				missionAccomplished(MissionList.Coin500);
+			}
+			if(!Coin750 && gameController.currentCoins >= 750)
+			{
+				Coin750 = true;
+				missionAccomplished(MissionList.Coin750);
+			}
+			if(!StarBonus && gameController.starSegmentLevel >= 3)
+			{
+				StarBonus = true;
+				missionAccomplished(MissionList.StarBonus);
+			}
+		}
+	}
+	
+	public static string getMissionName(MissionList mission)
+	{
+		switch(mission)
+		{
+		case MissionList.Run500:
+			return "Amateur Jogger";
+		case MissionList.Coin100:
+			return "Spare Change?";
+		case MissionList.Score25K:
+			return "Explorer";
+		case MissionList.Run1000:
+			return "Average Jogger";
+		case MissionList.Run500NoCoin:
+			return "Poor Run";
+		case MissionList.Coin250:
+			return "Saving Up";
+		case MissionList.Score50K:
+			return "Collector";
+		case MissionList.StarBonus:
+			return "Bonus FTW!";
+		case MissionList.Run2500:
+			return "Survivor";
+		case MissionList.Coin500:
+			return "Save Some More!";
+		case MissionList.Resurrect:
+			return "Resurrected!";
+		case MissionList.BasicPowers:
+			return "All Prepped";
+		case MissionList.Score100K:
+			return "Running Hero";
+		case MissionList.Coin750:
+			return "Coin Grabber";
+		case MissionList.Ahead:
+			return "Getting Ahead";
+		case MissionList.Run2500NoTrip:
+			return "Stone Feet";
+		case MissionList.Run1000NoCoin:
+			return "Money Is Evil";
+		case MissionList.Run5000:
+			return "The Marathon";
+		case MissionList.Run5000NoTrip:
+			return "Looking Ahead";
+		case MissionList.Score250K:
+			return "The Legend";
+		case MissionList.Resurrect2:
+			return "Resurrected Again!";
+		case MissionList.Coin1000:
+			return "The Baller";
+		case MissionList.Score500K:
+			return "The Supreme Legend";
+		case MissionList.FullPowers:
+			return "Power Runner";
+		case MissionList.Char2:
+			return "A Companion";
+		case MissionList.Score1M:
+			return "The Extreme Legend";
+		case MissionList.Coin2500:
+			return "Money is Gold";
+		case MissionList.Char3:
+			return "The Three Muskateers";
+		case MissionList.Run10000:
+			return "Around The World!";
+		case MissionList.Coin5000:
+			return "Money is Life";
+		case MissionList.Score2M500K:
+			return "The Extraordinary";
+		case MissionList.Score5M:
+			return "Is That Even Possible?";
+		case MissionList.Run1MNoPowerUp:
+			return "The Iron Runner";
+		case MissionList.Score100M:
+			return "Off The Chart!";
+		default:
+			return "?";
+		}
+	}
+	
+	public static string getMissionInfo(MissionList mission)
+	{
+		switch(mission)
+		{
+		case MissionList.Run500:
+			return "Run 500 meters";
+		case MissionList.Coin100:
+			return "Collect 100 coins";
+		case MissionList.Score25K:
+			return "Score 25000 points";
+		case MissionList.Run1000:
+			return "Run 1000 meters";
+		case MissionList.Run500NoCoin:
+			return "Collect 0 coins within 500 meters";
+		case MissionList.Coin250:
+			return "Collect 250 coins";
+		case MissionList.Score50K:
+			return "Score 50000 points";
+		case MissionList.StarBonus:
+			return "Fill Star Meter 3 times in a row";
+		case MissionList.Run2500:
+			return "Run 2500 meters";
+		case MissionList.Coin500:
+			return "Collect 500 coins";
+		case MissionList.Resurrect:
+			return "Use Resurrection 1 time";
+		case MissionList.BasicPowers:
+			return "Upgrade all Power Ups to level 1";
+		case MissionList.Score100K:
+			return "Score 100000 points";
+		case MissionList.Coin750:
+			return "Collect 750 coins";
+		case MissionList.Ahead:
+			return "Use an Ahead Power Ups";
+		case MissionList.Run2500NoTrip:
+			return "Run 2500 meters without tripping";
+		case MissionList.Run1000NoCoin:
+			return "Collect 0 coins within 1000 meters";
+		case MissionList.Run5000:
+			return "Run 5000 meters";
+		case MissionList.Run5000NoTrip:
+			return "Run 5000 meters without tripping";
+		case MissionList.Score250K:
+			return "Score 250000 points";
+		case MissionList.Resurrect2:
+			return "Use Resurrection 2 times";
+		case MissionList.Coin1000:
+			return "Collect 1000 coins";
+		case MissionList.Score500K:
+			return "Score 500000 points";
+		case MissionList.FullPowers:
+			return "Upgrade all Power Ups to max level";
+		case MissionList.Char2:
+			return "Own 2 characters";
+		case MissionList.Score1M:
+			return "Score 1000000 points";
+		case MissionList.Coin2500:
+			return "Collect 2500 coins";
+		case MissionList.Char3:
+			return "Own 3 characters";
+		case MissionList.Run10000:
+			return "Run 10000 meters";
+		case MissionList.Coin5000:
+			return "Collect 5000 coins";
+		case MissionList.Score2M500K:
+			return "Score 2500000 points";
+		case MissionList.Score5M:
+			return "Score 5000000 points";
+		case MissionList.Run1MNoPowerUp:
+			return "Run 1 mil meters without Power Ups";
+		case MissionList.Score100M:
+			return "Score 10000000 points";
+		default:
+			return "?";
+		}
+	}
+	
+	void missionAccomplished(MissionList mission)
+	{
+		FlurryController.LogEvent("Mission Accomplished", "Type", mission.ToString());
+		
+		PlayerData.setMission(mission, true);
+		if(GoogleGameController.GetInstance().isAuthenticated())
+		{
+			PlayGameServices.unlockAchievement(GameCharSceneSetting.GetGameCharSceneSetting().getAchievementGoogleKey(mission), true);
+		}
+		else
+		{
+			gameController.unlockMission(mission);
+			PlayerData.lastTimeHaveSentAchievement = false;
+		}
+		
+		audio.Play();
+		if(OnMissionCompleted != null)
+			OnMissionCompleted(mission);
+		
+		accomplishedThisRun.Add(mission);
+	}
+	
+	private void onSoundVolumeChanged(float v)
+	{
+		audio.volume = v;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using Muneris;
+
+class MunerisPurchaseDelegate 
+{
+	
+}

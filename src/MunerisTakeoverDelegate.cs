@@ -1,0 +1,21 @@
+using UnityEngine;
+using Muneris;
+
+class MunerisTakeoverDelegate : TakeoverListener
+{
+    public void DidFailedToLoadTakeover() {
+        Debug.LogError("Takeover load has failed");
+    }
+
+    public void DidFinishedLoadingTakeover() {
+        Debug.Log("Takeover has finished loading");
+    }
+
+    public void OnDismissTakeover() {
+        Debug.Log("Takeover has been dismissed");
+    }
+
+    public bool ShouldShowTakeover() {
+        return true;
+    }
+}

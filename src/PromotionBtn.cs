@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour yet; Start and Update are empty.
+/// </summary>
+public class PromotionBtn : MonoBehaviour {
+
+	void Start ()
+	{
+	}
+	
+	void Update ()
+	{
+	}
+}
