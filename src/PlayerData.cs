@@ -870,6 +870,7 @@ public static class PlayerData{
 		List<CharacterUsage> charList = new List<CharacterUsage>();
 		
 		CharacterUsage [] charUsages = new CharacterUsage[3];
+		for(int i=0; i < charUsages.Length; ++i) charUsages[i] = new CharacterUsage();
 		
 		charUsages[0].playerCharacter = PlayerController.playerCharacters.lizard;
 		charUsages[1].playerCharacter = PlayerController.playerCharacters.panda;

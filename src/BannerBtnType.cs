@@ -1,0 +1,5 @@
+public enum BannerBtnType
+{
+	Banner,
+	Close
+}

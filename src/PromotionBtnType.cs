@@ -1,0 +1,8 @@
+public enum PromotionBtnType
+{
+	Character,
+	CharacterUpgrade,
+	Store,
+	IAP,
+	Consumable
+}

@@ -1,0 +1,9 @@
+public class StoreUtil
+{
+	public enum UtilityType
+	{
+		Resurrect,
+		Ahead1000,
+		Ahead2500
+	}
+}
