@@ -163,7 +163,19 @@ public class BombsController : MonoBehaviour {
 	}
     
 	public void attachbombsToCell(RoadCell cell)
-	{		
+	{
+		// About 30% of cells get a bomb tile; an exhausted pool places nothing.
+		if(Random.Range(0.0f,1) > 0.7f)
+		{
+			StaticModel_PoolItem bombTile = fetchTile(cell.type);
+			if(bombTile != null)
+			{
+				bombTile.SetRenderers(bombTile.prefabInstance,true);
+				cell.bombObject = bombTile.prefabInstance;
+				bombTile.prefabInstance.transform.position = cell.mesh.transform.position;
+				bombTile.prefabInstance.transform.rotation = RoadCell.GetMeshOrientation(cell.direction,cell.type,cell.roadThemeSubSet);
+			}
+		}
 	}
 	
 	/// <summary>

@@ -49,6 +49,12 @@ public class PlayerController : MonoBehaviour
 	public delegate void PlayerEventHandler(playerEventType eventType, PlayerController player);
 	public static event PlayerEventHandler PlayerEvent;
 	
+	/// <summary>
+	/// The runner's body rides this high above the road's tiles, where PowerupsController floats
+	/// the power-ups.
+	/// </summary>
+	public const float runHeight = 2f;
+	
 	public GameController gameController;
 	public Transform rootTransform;
 	public List<AnimationClip> clipsActivated;

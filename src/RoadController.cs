@@ -374,15 +374,17 @@ public class RoadController : MonoBehaviour {
         
         // After a tunnel exit the next 10 cells are straights that keep the previous direction,
         // which also skips every unlock and forced-straight rule below.
-        if (_newThemeRespite > 0) {
+        bool inRespite = _newThemeRespite > 0;
+        if (inRespite) {
             _newThemeRespite--;
             cellType = RoadCell.cellType.I_Tile;
             cellDir = _lastCreatedCell.direction;
         }
 
         // Tunnel tiles are exempt, so the unlock counter is not advanced or overridden while a
-        // theme change is being built.
-        if (cellType != RoadCell.cellType.I_Tile_Tunnel && _newThemeRespite == 0) {
+        // theme change is being built; so are the branches of a T-junction, which keep the
+        // straights and directions setupTJunction gives them.
+        if (cellType != RoadCell.cellType.I_Tile_Tunnel && !inRespite && !hasTCell) {
             // On the cell two or one before the next unlock, the type is forced to a straight so
             // new hazards start after straight road. With numCellsPassedToAddCellType at 8, this
             // is cell 6, and cell 7 too while _maxCellType is 5 or less.

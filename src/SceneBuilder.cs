@@ -1,14 +1,98 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Builds the game's scene: its objects, their components and the values an inspector would hold.
-/// Art is blank placeholders.
+/// Art is blank placeholders: renderers with a blank material, silent clips, empty animations.
 /// </summary>
 public static partial class SceneBuilder
 {
+	static Material _blank;
+	
+	public static GameController gameController;
+	
 	public static void Build()
 	{
 		Engine.BeginLoad();
+		_blank = new Material();
+		_blank.name = "Blank";
+		
+		GameObject appConfig = obj("AppConfig", null);
+		AppConfigController acc = appConfig.AddComponent<AppConfigController>();
+		acc.appConfig = new AppConfig();
+		acc.appConfig.version = "1.0.0";
+		acc.appConfig.bundleID = "com.runner.swipe";
+		acc.appConfig.platform = Platform.GOOGLE_PLAY;
+		acc.appConfig.productSKUPrefix = "com.runner.coins";
+		
+		GameObject gc = obj("GameController", null);
+		gameController = gc.AddComponent<GameController>();
+		gameController.globalSettings = gc.AddComponent<GlobalSettings>();
+		gc.AddComponent<AudioSource>();
+		
+		buildRoad();
+		
 		Engine.EndLoad();
 	}
+	
+	#region HELPERS
+	static GameObject obj(string name, GameObject parent)
+	{
+		GameObject go = new GameObject(name);
+		if(parent != null) go.transform.parent = parent.transform;
+		return go;
+	}
+	
+	/// <summary>
+	/// A prefab: kept out of the running scene, copied by Instantiate.
+	/// </summary>
+	static GameObject prefab(string name)
+	{
+		return GameObject.CreatePrefab(name);
+	}
+	
+	/// <summary>
+	/// A blank visible part.
+	/// </summary>
+	static GameObject art(string name, GameObject parent, Vector3 localPosition)
+	{
+		GameObject go = obj(name, parent);
+		go.transform.localPosition = localPosition;
+		go.AddComponent<Renderer>().sharedMaterial = _blank;
+		return go;
+	}
+	
+	static Material material(string name)
+	{
+		Material m = new Material();
+		m.name = name;
+		return m;
+	}
+	
+	static AudioClip clip(string name)
+	{
+		return new AudioClip(name);
+	}
+	
+	static AnimationClip anim(string name, float length)
+	{
+		AnimationClip c = new AnimationClip(name);
+		c.length = length;
+		return c;
+	}
+	
+	static List<AnimationClip> anims(Animation animation, params string[] names)
+	{
+		List<AnimationClip> list = new List<AnimationClip>();
+		foreach(string n in names) {
+			AnimationClip c = animation.clips.Find(x => x.name == n);
+			if(c == null) {
+				c = anim(n, 1f);
+				animation.clips.Add(c);
+			}
+			list.Add(c);
+		}
+		return list;
+	}
+	#endregion
 }

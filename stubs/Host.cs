@@ -58,8 +58,9 @@ namespace UnityEngine
 			switch (s) { case "left": return left; case "right": return right; case "up": return up; default: return down; }
 		}
 
-		/// <summary>Active objects of the running scene that answer the message, in scene order, each
-		/// with its name and a #n suffix from the second of the same name on.</summary>
+		/// <summary>Active objects of the running scene that answer the message and, as NGUI asks,
+		/// have an enabled collider; in scene order, each with its name and a #n suffix from the
+		/// second of the same name on.</summary>
 		static List<KeyValuePair<string, GameObject>> Receivers(string message)
 		{
 			List<KeyValuePair<string, GameObject>> list = new List<KeyValuePair<string, GameObject>>();
@@ -68,7 +69,7 @@ namespace UnityEngine
 			{
 				if (!go.active || !go.inScene) continue;
 				BoxCollider box = go.GetComponent<BoxCollider>();
-				if (box != null && !box.enabled) continue;
+				if (box == null || !box.enabled) continue;
 				if (!go.components.Any(c => !(c is Transform) && Messages.Has(c, message))) continue;
 				int n;
 				seen[go.name] = n = seen.TryGetValue(go.name, out n) ? n + 1 : 1;
