@@ -145,6 +145,8 @@ public class ChaserController : MonoBehaviour
 		if(_currentCell.cellCollider != null)
 		{
 			var result = _currentCell.cellCollider.getCollisionResult(this);		
+			if(result == PlayerController.playerCollisionResult.noJumpGap || result == PlayerController.playerCollisionResult.noJumpObstacle) jump();
+			if(result == PlayerController.playerCollisionResult.noDuck) duck();
 		}
 		
 		if(gameController.playerController != null){

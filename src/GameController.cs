@@ -3,8 +3,10 @@ using System;
 
 /// <summary>
 /// Runs the game's states, from the title screen through the run to game over, and the dialogs.
+/// Each dialog is shown with its tween; DialogEventController's callback at the tween's end
+/// disables it once the state has moved on.
 /// </summary>
-public class GameController : MonoBehaviour
+public partial class GameController : MonoBehaviour
 {
 	public enum gameState
 	{
@@ -28,16 +30,50 @@ public class GameController : MonoBehaviour
 	public static event Action<gameState> OnInPurchaseDialog;
 	public static event Action OnInPurchaseDialogFromCharStore;
 	
+	/// <summary>
+	/// The coin value upgrade's level for the current run; CoinsController shows bigger coins by it.
+	/// </summary>
 	public static int PowerupCoinsValue;
 	
+	#region INSPECTOR VARIABLES
 	public RoadController road;
 	public PlayerController playerController;
+	public ChaserController chaser;
 	public GlobalSettings globalSettings;
 	public GameObject floor;
 	public CoinsController coins;
 	public BombsController bombs;
 	public PowerupsController powerups;
+	public CameraController cameraController;
+	public Transform titleCameraTarget;
+	public InputController inputController;
+	public MissionsController missionsController;
 	
+	public GameObject go_titleScreen;
+	public UIButtonTween uibt_titleScreen;
+	public GameObject go_HUD;
+	public UILabel uiLabel_score;
+	public UILabel uiLabel_coins;
+	public UILabel uiLabel_distance;
+	public UILabel uiLabel_missionUnlocked;
+	public GameObject go_pause;
+	public UIButtonTween uibt_pause;
+	public GameObject go_missionReport;
+	public UIButtonTween uibt_missionReport;
+	public UILabel uiLabel_missionReport;
+	public GameObject go_gameOver;
+	public UIButtonTween uibt_gameOver;
+	public UILabel uiLabel_gameOverScore;
+	public UILabel uiLabel_gameOverDistance;
+	public UILabel uiLabel_gameOverCoins;
+	
+	// Points a metre run scores, times the star meter's multiplier.
+	public float scorePerMetre = 10f;
+	// Seconds between a death and the next dialog.
+	public float deathDelay = 1f;
+	#endregion
+	
+	#region RUN STATE
 	public gameState currentGameState;
 	public bool roadInitialised;
 	public bool inputInitialised;
@@ -50,75 +86,295 @@ public class GameController : MonoBehaviour
 	public int starSegmentLevel;
 	public bool isRestartingGame;
 	public bool isShowingMap;
+	#endregion
 	
 	private static GameController _Instance;
+	private gameState _previousGameState;
+	private float _score;
+	private float _lastDistance;
+	
+	#region CORE
+	void Awake()
+	{
+		_Instance = this;
+	}
+	
+	void Start()
+	{
+		CoinController.CoinEvent += onCoinCollected;
+		toTitle();
+	}
+	
+	void OnDestroy()
+	{
+		CoinController.CoinEvent -= onCoinCollected;
+	}
+	
+	void Update()
+	{
+		if(currentGameState == gameState.playing && roadInitialised && playerController.currentAction != PlayerController.playerAction.dead)
+		{
+			float metres = playerController.distanceTravelled - _lastDistance;
+			_lastDistance = playerController.distanceTravelled;
+			_score += metres * scorePerMetre * (starSegmentLevel + 1);
+			currentScore = (int)_score;
+		}
+		if(go_HUD.active)
+		{
+			uiLabel_score.text = currentScore.ToString("#,##0");
+			uiLabel_coins.text = currentCoins.ToString("#,##0");
+			uiLabel_distance.text = ((int)playerController.distanceTravelled).ToString() + "m";
+		}
+	}
 	
 	public static gameState GetCurrentGameState()
 	{
 		return _Instance.currentGameState;
 	}
 	
-	public static void GetVenderPoints(int points)
+	/// <summary>
+	/// Leaves the current state, hiding its dialog, and enters the new one.
+	/// </summary>
+	void setState(gameState state)
 	{
+		hideStateDialog(currentGameState);
+		_previousGameState = currentGameState;
+		currentGameState = state;
 	}
 	
-	public static void IntrepretMunerisAlertOption(string option)
+	void hideStateDialog(gameState state)
 	{
+		switch(state)
+		{
+			case gameState.titleScreen: hideDialog(uibt_titleScreen); break;
+			case gameState.pauseMenu: hideDialog(uibt_pause); break;
+			case gameState.missionReport: hideDialog(uibt_missionReport); break;
+			case gameState.gameOver: hideDialog(uibt_gameOver); break;
+		}
 	}
 	
-	public static void ClosePopUp()
+	void showStateDialog(gameState state)
 	{
+		switch(state)
+		{
+			case gameState.titleScreen: showDialog(go_titleScreen, uibt_titleScreen); break;
+			case gameState.pauseMenu: showDialog(go_pause, uibt_pause); break;
+			case gameState.missionReport: showDialog(go_missionReport, uibt_missionReport); break;
+			case gameState.gameOver: showDialog(go_gameOver, uibt_gameOver); break;
+		}
+	}
+	
+	/// <summary>
+	/// Closes the current dialog and goes back to the state it was opened from.
+	/// </summary>
+	void toPreviousState()
+	{
+		setState(_previousGameState);
+		showStateDialog(currentGameState);
+	}
+	
+	static void showDialog(GameObject dialog, UIButtonTween tween)
+	{
+		dialog.SetActiveRecursively(true);
+		tween.Play(true);
+	}
+	
+	static void hideDialog(UIButtonTween tween)
+	{
+		tween.Play(false);
 	}
 	
 	public void guiEvent(GuiEvents.GuiEventType eventType)
 	{
+		switch(eventType)
+		{
+			case GuiEvents.GuiEventType.TapToStart:
+				if(currentGameState == gameState.titleScreen) startGame();
+				break;
+			case GuiEvents.GuiEventType.Restart:
+			case GuiEvents.GuiEventType.CharStoreToStart:
+				startGame();
+				break;
+			case GuiEvents.GuiEventType.Pause:
+				if(currentGameState != gameState.playing) break;
+				setState(gameState.pauseMenu);
+				showDialog(go_pause, uibt_pause);
+				break;
+			case GuiEvents.GuiEventType.Resume:
+				if(currentGameState != gameState.pauseMenu) break;
+				setState(gameState.playing);
+				break;
+			case GuiEvents.GuiEventType.MainMenu:
+			case GuiEvents.GuiEventType.BackMenuFromGameOver:
+				toTitle();
+				break;
+			case GuiEvents.GuiEventType.MissionReport:
+				toMissionReport();
+				break;
+			case GuiEvents.GuiEventType.GameOver:
+				toGameOver();
+				break;
+			case GuiEvents.GuiEventType.ToPreviousState:
+				toPreviousState();
+				break;
+		}
+	}
+	#endregion
+	
+	#region RUN
+	void toTitle()
+	{
+		CancelInvoke("toMissionReport");
+		setState(gameState.titleScreen);
+		go_HUD.SetActiveRecursively(false);
+		showDialog(go_titleScreen, uibt_titleScreen);
+		cameraController.camMode = CameraController.cameraMode.title;
+		cameraController.targetTransform = titleCameraTarget;
 	}
 	
+	void startGame()
+	{
+		setState(gameState.playing);
+		isRestartingGame = false;
+		currentScore = 0;
+		currentCoins = 0;
+		numStumbles = 0;
+		numPowerupsCollected = 0;
+		numResurrectUsed = 0;
+		isAheadUsed = false;
+		starSegmentLevel = 0;
+		_score = 0;
+		_lastDistance = 0;
+		PowerupCoinsValue = PlayerData.powerupCoinValues;
+		missionsController.accomplishedThisRun.Clear();
+		
+		powerups.reset();
+		road.reset();
+		roadInitialised = true;
+		playerController.reset();
+		chaser.reset();
+		inputController.init();
+		inputController.activeInputControlRelated();
+		inputInitialised = true;
+		
+		cameraController.camMode = CameraController.cameraMode.game;
+		cameraController.targetTransform = playerController.transform;
+		go_HUD.SetActiveRecursively(true);
+		uiLabel_missionUnlocked.enabled = false;
+	}
+	
+	void onCoinCollected(CoinController.CoinValue coinValue, Vector3 worldPos)
+	{
+		currentCoins += (int)coinValue + 1;
+	}
+	
+	/// <summary>
+	/// Counts the death by its cause; the mission report follows.
+	/// </summary>
+	public void playerKilled(PlayerController.playerCollisionResult result)
+	{
+		switch(result)
+		{
+			case PlayerController.playerCollisionResult.noDuck:
+				PlayerData.numKillsBySlideFail++;
+				break;
+			case PlayerController.playerCollisionResult.noJumpGap:
+				PlayerData.numKillsByGap++;
+				break;
+			case PlayerController.playerCollisionResult.caughtByMonster:
+				break;
+			default:
+				PlayerData.numOfKillsByCrash++;
+				break;
+		}
+		Invoke("toMissionReport", deathDelay);
+	}
+	
+	/// <summary>
+	/// Ends the run: its figures are saved and the missions it accomplished are shown.
+	/// </summary>
 	public void toMissionReport()
 	{
+		if(currentGameState == gameState.missionReport || currentGameState == gameState.gameOver) return;
+		CancelInvoke("toMissionReport");
+		finishRun();
+		setState(gameState.missionReport);
+		go_HUD.SetActiveRecursively(false);
+		
+		string report = string.Empty;
+		foreach(MissionsController.MissionList mission in missionsController.accomplishedThisRun)
+		{
+			report += MissionsController.getMissionName(mission) + "\n";
+		}
+		uiLabel_missionReport.text = report == string.Empty ? "No missions accomplished" : report.TrimEnd('\n');
+		showDialog(go_missionReport, uibt_missionReport);
 	}
 	
-	public void continueGame()
+	void finishRun()
 	{
+		int distance = (int)playerController.distanceTravelled;
+		if(currentScore > PlayerData.highestScore) PlayerData.highestScore = currentScore;
+		if(distance > PlayerData.longestRun) PlayerData.longestRun = distance;
+		if(currentCoins > PlayerData.mostCoins) PlayerData.mostCoins = currentCoins;
+		PlayerData.totalGames++;
+		PlayerData.totalDistance += distance;
+		PlayerData.totalCoins += currentCoins;
+		PlayerData.availableCoins += currentCoins;
+		PlayerData.numCharacterUsed++;
+		RoadTutorialController.SaveTutorialsDone();
+		isRestartingGame = true;
 	}
 	
+	void toGameOver()
+	{
+		if(currentGameState != gameState.missionReport) return;
+		setState(gameState.gameOver);
+		uiLabel_gameOverScore.text = currentScore.ToString("#,##0");
+		uiLabel_gameOverDistance.text = ((int)playerController.distanceTravelled).ToString() + "m";
+		uiLabel_gameOverCoins.text = currentCoins.ToString("#,##0");
+		showDialog(go_gameOver, uibt_gameOver);
+	}
+	
+	/// <summary>
+	/// Shows the name of a mission accomplished during the run for a few seconds.
+	/// </summary>
 	public void unlockMission(MissionsController.MissionList mission)
 	{
+		uiLabel_missionUnlocked.text = "Mission accomplished: " + MissionsController.getMissionName(mission);
+		uiLabel_missionUnlocked.enabled = true;
+		CancelInvoke("hideMissionUnlocked");
+		Invoke("hideMissionUnlocked", 3f);
 	}
 	
-	public void checkGetStamp()
+	void hideMissionUnlocked()
+	{
+		uiLabel_missionUnlocked.enabled = false;
+	}
+	#endregion
+	
+	#region DIALOG CALLBACKS
+	public void disableTitleScreen()
+	{
+		go_titleScreen.SetActiveRecursively(false);
+	}
+	
+	public void disablePause()
+	{
+		go_pause.SetActiveRecursively(false);
+	}
+	
+	public void disableMissionReportDialog()
+	{
+		go_missionReport.SetActiveRecursively(false);
+	}
+	
+	public void enableMissionReportDragging()
 	{
 	}
 	
-	public void checkingBonus()
+	public void disableGameOver()
 	{
+		go_gameOver.SetActiveRecursively(false);
 	}
-	
-	public void setMapUILabel()
-	{
-	}
-	
-	public void disableMapAnimation()
-	{
-	}
-	
-	public void disableTitleScreen() { }
-	public void disablePause() { }
-	public void disableGameOver() { }
-	public void disableMissionReportDialog() { }
-	public void enableMissionReportDragging() { }
-	public void disableAskForContinueDialog() { }
-	public void disableOptions() { }
-	public void enableOptionsDragging() { }
-	public void disableStats() { }
-	public void disableMissionDialog() { }
-	public void enableMissionDragging() { }
-	public void disableStore() { }
-	public void enableStoreDragging() { }
-	public void disableIAPDialog() { }
-	public void enableIAPDragging() { }
-	public void disableNotEnoughCoinsDialog() { }
-	public void disableFacebookDialog() { }
-	public void enableFacebookDragging() { }
-	public void disableDailyBonusDialog() { }
+	#endregion
 }

@@ -8,6 +8,8 @@ using System.Collections.Generic;
 public static partial class SceneBuilder
 {
 	static Material _blank;
+	// Objects the scene holds inactive; they are deactivated with their children once all are built.
+	static List<GameObject> _hidden;
 	
 	public static GameController gameController;
 	
@@ -16,6 +18,7 @@ public static partial class SceneBuilder
 		Engine.BeginLoad();
 		_blank = new Material();
 		_blank.name = "Blank";
+		_hidden = new List<GameObject>();
 		
 		GameObject appConfig = obj("AppConfig", null);
 		AppConfigController acc = appConfig.AddComponent<AppConfigController>();
@@ -31,7 +34,9 @@ public static partial class SceneBuilder
 		gc.AddComponent<AudioSource>();
 		
 		buildRoad();
+		buildRun();
 		
+		foreach(GameObject go in _hidden) go.SetActiveRecursively(false);
 		Engine.EndLoad();
 	}
 	

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public static class PlayGameServices
 {
-	static bool _signedIn;
+	static bool _signedIn = false;
 	public static readonly List<string> unlockedAchievements = new List<string>();
 
 	public static bool isSignedIn() { return _signedIn; }

@@ -55,7 +55,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					if (!engineType && t.Assembly != typeof(Cloner).Assembly && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					f.SetValue(to, Map(f.GetValue(from), map));
 				}
@@ -85,7 +85,7 @@ namespace UnityEngine
 				foreach (DictionaryEntry e in (IDictionary)v) b[e.Key] = Map(e.Value, map);
 				return b;
 			}
-			if (type.IsClass && type.IsSerializable)
+			if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false))
 			{
 				object b = Activator.CreateInstance(type);
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
