@@ -22,13 +22,15 @@ public static class Game
 		PlayerPrefs.Load();
 	}
 
-	public static void Start(int seed = 1)
+	/// <summary>Starts the game on a fresh prefs file, or on the last one to restart it.</summary>
+	public static void Start(bool keepPrefs = false, int seed = 1)
 	{
 		Engine.Unload();
 		foreach (Type t in typeof(GameStart).Assembly.GetTypes())
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
-		if (prefsFile == null || !File.Exists(prefsFile)) FreshPrefs();
+		if (keepPrefs) PlayerPrefs.Load();
+		else FreshPrefs();
 		UnityEngine.Random.seed = seed;
 		SceneBuilder.Build();
 		RoadTutorialController.LatestTutorialTriggered = PlayerData.currentRoadTutorialProgress;
