@@ -1,8 +1,14 @@
 // Stand-in for the NGUI toolkit's tweens: UITweener with TweenScale, TweenColor and
 // TweenTransform, and UIButtonTween, which plays its target's tweens (on a click too, while
-// enabled) and, when they have all ended, sends callWhenFinished to eventReceiver.
+// enabled; backwards when its playDirection is Reverse) and, when they have all ended, sends
+// callWhenFinished to eventReceiver.
 using System.Collections.Generic;
 using UnityEngine;
+
+namespace AnimationOrTween
+{
+	public enum Direction { Reverse = -1, Forward = 1 }
+}
 
 public abstract class UITweener : MonoBehaviour
 {
@@ -74,6 +80,7 @@ public class TweenTransform : UITweener
 public class UIButtonTween : MonoBehaviour
 {
 	public GameObject tweenTarget;
+	public AnimationOrTween.Direction playDirection = AnimationOrTween.Direction.Forward;
 	public bool includeChildren;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
@@ -92,7 +99,7 @@ public class UIButtonTween : MonoBehaviour
 		foreach (UITweener tw in Tweeners(target, includeChildren))
 		{
 			tw.owner = this;
-			tw.Play(forward);
+			tw.Play(forward == (playDirection == AnimationOrTween.Direction.Forward));
 			_playing.Add(tw);
 		}
 	}
