@@ -5,27 +5,11 @@ using UnityEngine;
 /// </summary>
 public partial class GameController
 {
-	public static void GetVenderPoints(int points)
-	{
-	}
-	
-	public static void IntrepretMunerisAlertOption(string option)
-	{
-	}
-	
 	public static void ClosePopUp()
 	{
 	}
 	
 	public void continueGame()
-	{
-	}
-	
-	public void checkGetStamp()
-	{
-	}
-	
-	public void checkingBonus()
 	{
 	}
 	
@@ -38,17 +22,7 @@ public partial class GameController
 	}
 	
 	public void disableAskForContinueDialog() { }
-	public void disableOptions() { }
-	public void enableOptionsDragging() { }
-	public void disableStats() { }
-	public void disableMissionDialog() { }
-	public void enableMissionDragging() { }
-	public void disableStore() { }
-	public void enableStoreDragging() { }
-	public void disableIAPDialog() { }
-	public void enableIAPDragging() { }
 	public void disableNotEnoughCoinsDialog() { }
 	public void disableFacebookDialog() { }
 	public void enableFacebookDragging() { }
-	public void disableDailyBonusDialog() { }
 }

@@ -150,6 +150,12 @@ public partial class GameController : MonoBehaviour
 			case gameState.pauseMenu: hideDialog(uibt_pause); break;
 			case gameState.missionReport: hideDialog(uibt_missionReport); break;
 			case gameState.gameOver: hideDialog(uibt_gameOver); break;
+			case gameState.options: hideDialog(uibt_options); break;
+			case gameState.stats: hideDialog(uibt_stats); break;
+			case gameState.missions: hideDialog(uibt_missions); break;
+			case gameState.store: hideDialog(uibt_store); break;
+			case gameState.IAP: hideDialog(uibt_IAP); break;
+			case gameState.dailyBonus: hideDialog(uibt_dailyBonus); break;
 		}
 	}
 	
@@ -161,6 +167,12 @@ public partial class GameController : MonoBehaviour
 			case gameState.pauseMenu: showDialog(go_pause, uibt_pause); break;
 			case gameState.missionReport: showDialog(go_missionReport, uibt_missionReport); break;
 			case gameState.gameOver: showDialog(go_gameOver, uibt_gameOver); break;
+			case gameState.options: showDialog(go_options, uibt_options); break;
+			case gameState.stats: showDialog(go_stats, uibt_stats); showStats(); break;
+			case gameState.missions: showDialog(go_missions, uibt_missions); break;
+			case gameState.store: showDialog(go_store, uibt_store); break;
+			case gameState.IAP: showDialog(go_IAP, uibt_IAP); iapViewController.Init(); break;
+			case gameState.dailyBonus: showDialog(go_dailyBonus, uibt_dailyBonus); dailyBonusController.initDailyBonusPage(); break;
 		}
 	}
 	
@@ -217,6 +229,27 @@ public partial class GameController : MonoBehaviour
 			case GuiEvents.GuiEventType.ToPreviousState:
 				toPreviousState();
 				break;
+			case GuiEvents.GuiEventType.Options:
+				openDialog(gameState.options);
+				break;
+			case GuiEvents.GuiEventType.Stats:
+				openDialog(gameState.stats);
+				break;
+			case GuiEvents.GuiEventType.Mission:
+				openDialog(gameState.missions);
+				break;
+			case GuiEvents.GuiEventType.Store:
+				openDialog(gameState.store);
+				break;
+			case GuiEvents.GuiEventType.IAP:
+				openIAP();
+				break;
+			case GuiEvents.GuiEventType.DailyBonus:
+				openDialog(gameState.dailyBonus);
+				break;
+			case GuiEvents.GuiEventType.Privacy:
+				Application.OpenURL(AppConfigController.GetCurrentAppConfig().privacyURL);
+				break;
 		}
 	}
 	#endregion
@@ -230,6 +263,7 @@ public partial class GameController : MonoBehaviour
 		showDialog(go_titleScreen, uibt_titleScreen);
 		cameraController.camMode = CameraController.cameraMode.title;
 		cameraController.targetTransform = titleCameraTarget;
+		checkMunerisAndFirstLogin();
 	}
 	
 	void startGame()

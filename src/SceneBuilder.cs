@@ -27,6 +27,7 @@ public static partial class SceneBuilder
 		acc.appConfig.bundleID = "com.runner.swipe";
 		acc.appConfig.platform = Platform.GOOGLE_PLAY;
 		acc.appConfig.productSKUPrefix = "com.runner.coins";
+		acc.appConfig.privacyURL = "https://example.com/privacy";
 		
 		GameObject gc = obj("GameController", null);
 		gameController = gc.AddComponent<GameController>();
@@ -35,6 +36,7 @@ public static partial class SceneBuilder
 		
 		buildRoad();
 		buildRun();
+		buildMenus();
 		
 		foreach(GameObject go in _hidden) go.SetActiveRecursively(false);
 		Engine.EndLoad();
