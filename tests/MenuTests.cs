@@ -1,0 +1,167 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using State = GameController.gameState;
+
+/// <summary>
+/// The menus from the title, pause and game over: each dialog opens with its tween, drags once
+/// shown and goes back where it came from; coin packs, Muneris credits and the daily bonus card.
+/// </summary>
+public class MenuTests
+{
+	GameController game;
+
+	void StartGame()
+	{
+		Muneris.alerts.Clear();
+		Muneris.queuedOffers.Clear();
+		Application.openedURLs.Clear();
+		Game.Start();
+		game = Game.Find<GameController>();
+		Game.Type("wait 0.5");
+	}
+
+	/// <summary>Opens a dialog by its button, then closes it by its back button.</summary>
+	void Walk(string button, State state, GameObject dialog, UIDraggableCamera drag, string back)
+	{
+		State from = game.currentGameState;
+		Game.Type("tap " + button + "\nwait 0.5");
+		Assert.Equal(state, game.currentGameState);
+		Assert.True(dialog.active);
+		if(drag != null) Assert.True(drag.enabled);
+		Game.Type("tap " + back + "\nwait 0.5");
+		Assert.Equal(from, game.currentGameState);
+		Assert.False(dialog.active);
+		if(drag != null) Assert.False(drag.enabled);
+	}
+
+	[Fact]
+	public void EachDialogOpensAndClosesBackWhereItCameFrom()
+	{
+		Game.FreshPrefs();
+		PlayerData.highestScore = 12345;
+		PlayerData.numKillsByGap = 4;
+		PlayerData.setMission(MissionsController.MissionList.Coin100, true);
+		StartGame();
+
+		Walk("OptionsButton", State.options, game.go_options, game.uiDragCam_options, "OptionsBack");
+		Walk("StoreButton", State.store, game.go_store, game.uiDragCam_store, "StoreBack");
+		Walk("CoinsButton", State.IAP, game.go_IAP, game.uiDragCam_IAP, "IAPBack");
+		Walk("DailyBonusButton", State.dailyBonus, game.go_dailyBonus, null, "DailyBonusBack");
+		Game.Type("tap StatsButton\nwait 0.5");
+		string stats = game.uiLabel_stats.text;
+		Assert.Contains("Highest score: 12,345", stats);
+		Assert.Contains("Falls into gaps: 4", stats);
+		Assert.Contains("Missions achieved: 1", stats);
+		Game.Type("tap StatsBack\nwait 0.5");
+
+		Game.Type("tap MissionsButton\nwait 0.5");
+		Mission[] rows = Object.FindObjectsOfType(typeof(Mission)).Cast<Mission>().ToArray();
+		Assert.Equal((int)MissionsController.MissionList.NONE, rows.Length);
+		foreach(Mission row in rows) {
+			Assert.Equal(MissionsController.getMissionName(row.missionType), row.missionName.text);
+			Assert.Equal(MissionsController.getMissionInfo(row.missionType), row.missionInfo.text);
+			bool done = row.missionType == MissionsController.MissionList.Coin100;
+			Assert.Equal(done, row.spriteDone.gameObject.active);
+			Assert.Equal(!done, row.spriteNotDone.gameObject.active);
+		}
+		Assert.Equal(rows.Length, rows.Select(r => r.missionType).Distinct().Count());
+		Game.Type("tap MissionsBack\nwait 0.5");
+		Assert.Equal(State.titleScreen, game.currentGameState);
+
+		Game.Type("tap PrivacyButton");
+		Assert.Equal(new[] { "https://example.com/privacy" }, Application.openedURLs);
+
+		Game.Type("tap StartButton\nwait 1\ntap PauseButton\nwait 0.5");
+		Walk("OptionsButton", State.options, game.go_options, game.uiDragCam_options, "OptionsBack");
+		Walk("MissionsButton", State.missions, game.go_missions, game.uiDragCam_missions, "MissionsBack");
+		Assert.True(game.go_pause.active);
+
+		game.toMissionReport();
+		Game.Type("wait 0.5\ntap MissionReportOK\nwait 0.5");
+		Walk("StatsButton", State.stats, game.go_stats, null, "StatsBack");
+		Walk("CoinsButton", State.IAP, game.go_IAP, game.uiDragCam_IAP, "IAPBack");
+		Assert.True(game.go_gameOver.active);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void PacksFailUnpaidAndAddTheirPointsWhenPaid()
+	{
+		Game.FreshPrefs();
+		StartGame();
+		GameController.gameState openedFrom = State.IAP;
+		GameController.OnInPurchaseDialog += s => openedFrom = s;
+
+		Game.Type("tap CoinsButton\nwait 0.5");
+		Assert.Equal(State.titleScreen, openedFrom);
+		Assert.False(game.iapViewController.go_FreeCoinBtn.active);
+		Game.Type("tap Pack1");
+		Assert.Equal("Purchase Failed.", Muneris.alerts.Single().message);
+		Assert.Equal(0, PlayerData.availableCoins);
+		try {
+			Muneris.paidForTest = true;
+			Game.Type("tap Pack2");
+		} finally {
+			Muneris.paidForTest = false;
+		}
+		Assert.Equal(90000, PlayerData.availableCoins);
+		Assert.Single(Muneris.alerts);
+
+		Muneris.Message offer = new Muneris.Message();
+		offer.type = Muneris.MessageType.CREDIT;
+		offer.credits = 700;
+		Muneris.queuedOffers.Add(offer);
+		Game.Type("tap IAPBack\nwait 0.5\ntap CoinsButton\nwait 0.5\ntap FreeCoinsButton");
+		Assert.Equal(90700, PlayerData.availableCoins);
+	}
+
+	[Fact]
+	public void MunerisCreditsAndMessagesReachThePlayerOnTheTitle()
+	{
+		Game.FreshPrefs();
+		Muneris.Message credit = new Muneris.Message();
+		credit.type = Muneris.MessageType.CREDIT;
+		credit.credits = 500;
+		Muneris.Message text = new Muneris.Message();
+		text.type = Muneris.MessageType.MESSAGE;
+		text.subject = "News";
+		text.text = "Hello";
+		Muneris.queuedMessages.Add(credit);
+		Muneris.queuedMessages.Add(text);
+		StartGame();
+		Assert.Equal(500, PlayerData.availableCoins);
+		Assert.Equal("Hello", Muneris.alerts.Single().message);
+
+		Muneris.queuedMessages.Add(credit);
+		Game.Type("tap StartButton\nwait 1\ntap PauseButton\nwait 0.5\ntap MainMenuButton\nwait 0.5");
+		Assert.Equal(1000, PlayerData.availableCoins);
+	}
+
+	[Fact]
+	public void DueStampsFillTheCardAndTheThirdGrantsOneGift()
+	{
+		Game.FreshPrefs();
+		StartGame();
+		DailyBonusController card = game.dailyBonusController;
+		Game.Type("tap DailyBonusButton\nwait 0.5");
+		Assert.Equal(1, PlayerData.numCollectedStamp);
+		Assert.True(card.dialogInfo_Stamp[0].gameObject.active);
+		Assert.False(card.dialogInfo_Stamp[1].gameObject.active);
+
+		Game.Type("tap DailyBonusBack\nwait 0.5\ntap DailyBonusButton\nwait 0.5");
+		Assert.Equal(1, PlayerData.numCollectedStamp);
+
+		int gifts = 0;
+		DailyBonusController.OnFinishGetBonusGift += () => gifts++;
+		Game.Type("tap AddDayButton\nwait 0.5\ntap AddDayButton\nwait 0.5");
+		Assert.Equal(3, PlayerData.numCollectedStamp);
+		Assert.True(card.dialogInfo_Stamp.All(s => s.gameObject.active));
+		Game.Type("wait 7");
+		Assert.Equal(1, gifts);
+		Assert.Equal(1, PlayerData.utilsResurrect + PlayerData.utilsAhead1000 + PlayerData.utilsAhead2500);
+		Assert.Equal(0, PlayerData.numCollectedStamp);
+		Assert.True(card.dialogInfo_Stamp.All(s => !s.gameObject.active));
+		Assert.Empty(Engine.errors);
+	}
+}
