@@ -14,23 +14,28 @@ using Xunit;
 public static class Game
 {
 	public static string prefsFile;
+	static bool _prepared;
 
+	/// <summary>A new prefs file; the next Start keeps what the test saves in it before.</summary>
 	public static void FreshPrefs()
 	{
+		_prepared = true;
 		prefsFile = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 		Environment.SetEnvironmentVariable("UNITY_PREFS", prefsFile);
 		PlayerPrefs.Load();
 	}
 
-	/// <summary>Starts the game on a fresh prefs file, or on the last one to restart it.</summary>
+	/// <summary>Starts the game on a fresh prefs file, on the one FreshPrefs prepared, or on the last
+	/// one to restart it.</summary>
 	public static void Start(bool keepPrefs = false, int seed = 1)
 	{
 		Engine.Unload();
 		foreach (Type t in typeof(GameStart).Assembly.GetTypes())
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
-		if (keepPrefs) PlayerPrefs.Load();
+		if (keepPrefs || _prepared) PlayerPrefs.Load();
 		else FreshPrefs();
+		_prepared = false;
 		UnityEngine.Random.seed = seed;
 		SceneBuilder.Build();
 		RoadTutorialController.LatestTutorialTriggered = PlayerData.currentRoadTutorialProgress;

@@ -8,7 +8,7 @@ public class PlayerDataTests
 	[Fact]
 	public void SavedValueIsEncryptedAndReadsBackFromTheFile()
 	{
-		Game.FreshPrefs();
+		Game.Start();
 		PlayerData.highestScore = 424242;
 
 		string saved = File.ReadAllText(Game.prefsFile);
@@ -22,7 +22,7 @@ public class PlayerDataTests
 	[Fact]
 	public void UseageCharListIsOrderedByUse()
 	{
-		Game.FreshPrefs();
+		Game.Start();
 		PlayerData.currentCharacter = PlayerController.playerCharacters.lizard;
 		PlayerData.numCharacterUsed = 9;
 		PlayerData.currentCharacter = PlayerController.playerCharacters.panda;
