@@ -48,7 +48,5 @@ public partial class GameController
 	public void disableIAPDialog() { }
 	public void enableIAPDragging() { }
 	public void disableNotEnoughCoinsDialog() { }
-	public void disableFacebookDialog() { }
-	public void enableFacebookDragging() { }
 	public void disableDailyBonusDialog() { }
 }

@@ -150,6 +150,7 @@ public partial class GameController : MonoBehaviour
 			case gameState.pauseMenu: hideDialog(uibt_pause); break;
 			case gameState.missionReport: hideDialog(uibt_missionReport); break;
 			case gameState.gameOver: hideDialog(uibt_gameOver); break;
+			case gameState.facebookList: hideFacebookList(); break;
 		}
 	}
 	
@@ -161,6 +162,7 @@ public partial class GameController : MonoBehaviour
 			case gameState.pauseMenu: showDialog(go_pause, uibt_pause); break;
 			case gameState.missionReport: showDialog(go_missionReport, uibt_missionReport); break;
 			case gameState.gameOver: showDialog(go_gameOver, uibt_gameOver); break;
+			case gameState.facebookList: showDialog(go_facebookList, uibt_facebookList); break;
 		}
 	}
 	
@@ -216,6 +218,15 @@ public partial class GameController : MonoBehaviour
 				break;
 			case GuiEvents.GuiEventType.ToPreviousState:
 				toPreviousState();
+				break;
+			case GuiEvents.GuiEventType.Facebook:
+				toFacebookList();
+				break;
+			case GuiEvents.GuiEventType.PostScoreFB:
+				postScoreFB();
+				break;
+			case GuiEvents.GuiEventType.LeaderBoard:
+				showLeaderBoard();
 				break;
 		}
 	}

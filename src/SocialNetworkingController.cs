@@ -9,6 +9,18 @@ public static class SocialNetworkingController
 	
 	public static bool IsLoggedIn()
 	{
-		return false;
+		return Facebook.isLoggedIn();
+	}
+	
+	/// <summary>
+	/// Signs the player in; OnSuccessedLogin, then onLoggedIn follow the sign-in.
+	/// </summary>
+	public static void Login(Action onLoggedIn)
+	{
+		Facebook.login(delegate {
+			if(OnSuccessedLogin != null)
+				OnSuccessedLogin();
+			onLoggedIn();
+		});
 	}
 }
