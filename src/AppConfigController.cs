@@ -15,6 +15,7 @@ public class AppConfig
 	public string bundleID;
 	public Platform platform;
 	public string productSKUPrefix;
+	public string eventServerAddress;
 }
 
 /// <summary>

@@ -30,10 +30,12 @@ public class BannerViewController : MonoBehaviour {
 		
 		// register self as singleton
 		_Instance = this;
+		addListener();
 	}
 	
 	private void OnDestroy()
 	{
+		removeListener();
 	}
 
 	private void addListener()
@@ -49,7 +51,7 @@ public class BannerViewController : MonoBehaviour {
 		EventSystemController.OnEventBannerLoadCompleted 	-= onEventBannerLoaded;
 		EventSystemController.OnEventBannerLoadFailed 		-= onEventBannerLoadFailed;
 		
-		EventSystemController.OnLoginCompleted 				-= OnQueryCompleted;
+		EventSystemController.OnQueryCompleted 				-= OnQueryCompleted;
 	}
 	
 	

@@ -102,12 +102,14 @@ public partial class GameController : MonoBehaviour
 	void Start()
 	{
 		CoinController.CoinEvent += onCoinCollected;
+		EventSystemController.OnEventBannerLoadCompleted += onEventBannerLoaded;
 		toTitle();
 	}
 	
 	void OnDestroy()
 	{
 		CoinController.CoinEvent -= onCoinCollected;
+		EventSystemController.OnEventBannerLoadCompleted -= onEventBannerLoaded;
 	}
 	
 	void Update()
@@ -239,6 +241,7 @@ public partial class GameController : MonoBehaviour
 		setState(gameState.titleScreen);
 		go_HUD.SetActiveRecursively(false);
 		showDialog(go_titleScreen, uibt_titleScreen);
+		BannerViewController.GetInstance().checkShowBanner();
 		cameraController.camMode = CameraController.cameraMode.title;
 		cameraController.targetTransform = titleCameraTarget;
 	}

@@ -27,6 +27,7 @@ public static partial class SceneBuilder
 		acc.appConfig.bundleID = "com.runner.swipe";
 		acc.appConfig.platform = Platform.GOOGLE_PLAY;
 		acc.appConfig.productSKUPrefix = "com.runner.coins";
+		acc.appConfig.eventServerAddress = "data/events";
 		
 		GameObject gc = obj("GameController", null);
 		gameController = gc.AddComponent<GameController>();
@@ -36,6 +37,7 @@ public static partial class SceneBuilder
 		buildRoad();
 		buildRun();
 		buildSocial();
+		buildBanner();
 		
 		foreach(GameObject go in _hidden) go.SetActiveRecursively(false);
 		Engine.EndLoad();

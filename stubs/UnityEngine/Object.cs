@@ -89,7 +89,9 @@ namespace UnityEngine
 		}
 		public bool activeSelf { get { return _active; } }
 		internal void SetActiveRaw(bool value) { _active = value; }
-		public void SetActive(bool value) { active = value; }
+		/// <summary>Unity 4's SetActive switches what lies under the object too; with each object's own
+		/// flag here, that is its children's flags.</summary>
+		public void SetActive(bool value) { SetActiveRecursively(value); }
 		public void SetActiveRecursively(bool value)
 		{
 			active = value;
