@@ -16,6 +16,7 @@ public class AppConfig
 	public Platform platform;
 	public string productSKUPrefix;
 	public string privacyURL;
+	public string eventServerAddress;
 }
 
 /// <summary>

@@ -23,6 +23,4 @@ public partial class GameController
 	
 	public void disableAskForContinueDialog() { }
 	public void disableNotEnoughCoinsDialog() { }
-	public void disableFacebookDialog() { }
-	public void enableFacebookDragging() { }
 }

@@ -102,12 +102,14 @@ public partial class GameController : MonoBehaviour
 	void Start()
 	{
 		CoinController.CoinEvent += onCoinCollected;
+		EventSystemController.OnEventBannerLoadCompleted += onEventBannerLoaded;
 		toTitle();
 	}
 	
 	void OnDestroy()
 	{
 		CoinController.CoinEvent -= onCoinCollected;
+		EventSystemController.OnEventBannerLoadCompleted -= onEventBannerLoaded;
 	}
 	
 	void Update()
@@ -156,6 +158,7 @@ public partial class GameController : MonoBehaviour
 			case gameState.store: hideDialog(uibt_store); break;
 			case gameState.IAP: hideDialog(uibt_IAP); break;
 			case gameState.dailyBonus: hideDialog(uibt_dailyBonus); break;
+			case gameState.facebookList: hideFacebookList(); break;
 		}
 	}
 	
@@ -173,6 +176,7 @@ public partial class GameController : MonoBehaviour
 			case gameState.store: showDialog(go_store, uibt_store); break;
 			case gameState.IAP: showDialog(go_IAP, uibt_IAP); iapViewController.Init(); break;
 			case gameState.dailyBonus: showDialog(go_dailyBonus, uibt_dailyBonus); dailyBonusController.initDailyBonusPage(); break;
+			case gameState.facebookList: showDialog(go_facebookList, uibt_facebookList); break;
 		}
 	}
 	
@@ -250,6 +254,15 @@ public partial class GameController : MonoBehaviour
 			case GuiEvents.GuiEventType.Privacy:
 				Application.OpenURL(AppConfigController.GetCurrentAppConfig().privacyURL);
 				break;
+			case GuiEvents.GuiEventType.Facebook:
+				toFacebookList();
+				break;
+			case GuiEvents.GuiEventType.PostScoreFB:
+				postScoreFB();
+				break;
+			case GuiEvents.GuiEventType.LeaderBoard:
+				showLeaderBoard();
+				break;
 		}
 	}
 	#endregion
@@ -261,6 +274,7 @@ public partial class GameController : MonoBehaviour
 		setState(gameState.titleScreen);
 		go_HUD.SetActiveRecursively(false);
 		showDialog(go_titleScreen, uibt_titleScreen);
+		BannerViewController.GetInstance().checkShowBanner();
 		cameraController.camMode = CameraController.cameraMode.title;
 		cameraController.targetTransform = titleCameraTarget;
 		checkMunerisAndFirstLogin();

@@ -28,6 +28,7 @@ public static partial class SceneBuilder
 		acc.appConfig.platform = Platform.GOOGLE_PLAY;
 		acc.appConfig.productSKUPrefix = "com.runner.coins";
 		acc.appConfig.privacyURL = "https://example.com/privacy";
+		acc.appConfig.eventServerAddress = "data/events";
 		
 		GameObject gc = obj("GameController", null);
 		gameController = gc.AddComponent<GameController>();
@@ -37,6 +38,8 @@ public static partial class SceneBuilder
 		buildRoad();
 		buildRun();
 		buildMenus();
+		buildSocial();
+		buildBanner();
 		
 		foreach(GameObject go in _hidden) go.SetActiveRecursively(false);
 		Engine.EndLoad();
