@@ -13,10 +13,6 @@ public partial class GameController
 	{
 	}
 	
-	public static void ClosePopUp()
-	{
-	}
-	
 	public void continueGame()
 	{
 	}
@@ -47,7 +43,6 @@ public partial class GameController
 	public void enableStoreDragging() { }
 	public void disableIAPDialog() { }
 	public void enableIAPDragging() { }
-	public void disableNotEnoughCoinsDialog() { }
 	public void disableFacebookDialog() { }
 	public void enableFacebookDragging() { }
 	public void disableDailyBonusDialog() { }

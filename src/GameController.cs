@@ -102,12 +102,14 @@ public partial class GameController : MonoBehaviour
 	void Start()
 	{
 		CoinController.CoinEvent += onCoinCollected;
+		addCharacterStoreListeners();
 		toTitle();
 	}
 	
 	void OnDestroy()
 	{
 		CoinController.CoinEvent -= onCoinCollected;
+		removeCharacterStoreListeners();
 	}
 	
 	void Update()
@@ -150,6 +152,7 @@ public partial class GameController : MonoBehaviour
 			case gameState.pauseMenu: hideDialog(uibt_pause); break;
 			case gameState.missionReport: hideDialog(uibt_missionReport); break;
 			case gameState.gameOver: hideDialog(uibt_gameOver); break;
+			case gameState.characterStore: characterShopController.enableShop(false); break;
 		}
 	}
 	
@@ -161,6 +164,7 @@ public partial class GameController : MonoBehaviour
 			case gameState.pauseMenu: showDialog(go_pause, uibt_pause); break;
 			case gameState.missionReport: showDialog(go_missionReport, uibt_missionReport); break;
 			case gameState.gameOver: showDialog(go_gameOver, uibt_gameOver); break;
+			case gameState.characterStore: characterShopController.enableShop(true); break;
 		}
 	}
 	
@@ -216,6 +220,12 @@ public partial class GameController : MonoBehaviour
 				break;
 			case GuiEvents.GuiEventType.ToPreviousState:
 				toPreviousState();
+				break;
+			case GuiEvents.GuiEventType.CharacterStore:
+				openCharacterStore();
+				break;
+			case GuiEvents.GuiEventType.BackMenuFromCharacterStore:
+				closeCharacterStore();
 				break;
 		}
 	}

@@ -1,0 +1,100 @@
+using UnityEngine;
+
+/// <summary>
+/// The character store: opened from the title or game over and closed back to it, the
+/// not-enough-coins pop-up over it, and the missions that buying characters and gear counts for.
+/// </summary>
+public partial class GameController
+{
+	public CharacterShopController characterShopController;
+	public GameObject go_notEnoughCoins;
+	public UIButtonTween uibt_notEnoughCoins;
+	
+	// Where the store was opened from, and the camera there, for Back.
+	private gameState _characterStoreOpenedFrom;
+	private CameraController.cameraMode _cameraModeBeforeStore;
+	private Transform _cameraTargetBeforeStore;
+	
+	/// <summary>
+	/// Listens to the store's purchases; a new player owns the bundle's own character.
+	/// </summary>
+	void addCharacterStoreListeners()
+	{
+		StoreCharacter.OnPurchasedChar += onPurchasedChar;
+		StoreCharacter.OnPurchasedCharNotEnoughCoins += showNotEnoughCoinsDialog;
+		UpgradeBtnController.OnUtilUpgraded += onUtilUpgraded;
+		// The bundle's settings are picked in GameCharSceneSetting's Start; its Awake has mapped them.
+		GameCharSceneSetting setting = GameCharSceneSetting.GetGameCharSceneSetting();
+		PlayerData.setCharacterUnlocked(setting.GameCharSceneMaps[AppConfigController.GetCurrentAppConfig().bundleID].ownedChar, true);
+	}
+	
+	void removeCharacterStoreListeners()
+	{
+		StoreCharacter.OnPurchasedChar -= onPurchasedChar;
+		StoreCharacter.OnPurchasedCharNotEnoughCoins -= showNotEnoughCoinsDialog;
+		UpgradeBtnController.OnUtilUpgraded -= onUtilUpgraded;
+	}
+	
+	void openCharacterStore()
+	{
+		_characterStoreOpenedFrom = currentGameState;
+		_cameraModeBeforeStore = cameraController.camMode;
+		_cameraTargetBeforeStore = cameraController.targetTransform;
+		setState(gameState.characterStore);
+		showStateDialog(gameState.characterStore);
+	}
+	
+	void closeCharacterStore()
+	{
+		setState(_characterStoreOpenedFrom);
+		showStateDialog(currentGameState);
+		cameraController.camMode = _cameraModeBeforeStore;
+		cameraController.targetTransform = _cameraTargetBeforeStore;
+	}
+	
+	void onPurchasedChar()
+	{
+		missionsController.checkNonGameplayMissions();
+	}
+	
+	void onUtilUpgraded(UpgradeBtnController.UtilityType utilityType)
+	{
+		missionsController.checkNonGameplayMissions();
+	}
+	
+	/// <summary>
+	/// Opens over the store, which stays open beneath.
+	/// </summary>
+	public void showNotEnoughCoinsDialog()
+	{
+		currentGameState = gameState.notEnoughCoins;
+		showDialog(go_notEnoughCoins, uibt_notEnoughCoins);
+	}
+	
+	/// <summary>
+	/// The pop-up's close button: back to the store beneath.
+	/// </summary>
+	public static void ClosePopUp()
+	{
+		_Instance.currentGameState = gameState.characterStore;
+		hideDialog(_Instance.uibt_notEnoughCoins);
+	}
+	
+	/// <summary>
+	/// The coin packs asked for from the not-enough-coins pop-up: the pop-up closes and the store
+	/// remembers its character, so the packs open from the store and close back to it.
+	/// </summary>
+	public void notEnoughCoinsToCoinPacks()
+	{
+		ClosePopUp();
+		if (OnInPurchaseDialogFromCharStore != null)
+		{
+			OnInPurchaseDialogFromCharStore();
+		}
+	}
+	
+	public void disableNotEnoughCoinsDialog()
+	{
+		go_notEnoughCoins.SetActiveRecursively(false);
+	}
+}
