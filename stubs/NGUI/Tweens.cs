@@ -1,6 +1,7 @@
 // Stand-in for the NGUI toolkit's tweens: UITweener with TweenScale, TweenColor and
 // TweenTransform, and UIButtonTween, which plays its target's tweens (on a click too, while
-// enabled) and, when they have all ended, sends callWhenFinished to eventReceiver.
+// enabled; backwards if its playDirection is Reverse) and, when they have all ended, sends
+// callWhenFinished to eventReceiver.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -71,9 +72,15 @@ public class TweenTransform : UITweener
 	}
 }
 
+namespace AnimationOrTween
+{
+	public enum Direction { Reverse = -1, Forward = 1 }
+}
+
 public class UIButtonTween : MonoBehaviour
 {
 	public GameObject tweenTarget;
+	public AnimationOrTween.Direction playDirection = AnimationOrTween.Direction.Forward;
 	public bool includeChildren;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
@@ -88,6 +95,7 @@ public class UIButtonTween : MonoBehaviour
 	public void Play(bool forward)
 	{
 		GameObject target = tweenTarget == null ? gameObject : tweenTarget;
+		if (playDirection == AnimationOrTween.Direction.Reverse) forward = !forward;
 		_playing.Clear();
 		foreach (UITweener tw in Tweeners(target, includeChildren))
 		{
