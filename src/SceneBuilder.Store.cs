@@ -193,10 +193,10 @@ public static partial class SceneBuilder
 		btn.maxLevel = btn.prices.Length;
 		btn.uiLabel_level = label(piece + "Level", go, string.Empty);
 		btn.uiLabel_price = label(piece + "Price", go, string.Empty);
-		btn.go_equip = obj(piece + "Equip", panel);
-		btn.go_equip.AddComponent<BoxCollider>();
-		btn.go_equip.AddComponent<UpgradeEquipBtn>().upgradeBtnController = btn;
-		btn.uiLabel_equip = label(piece + "EquipLabel", btn.go_equip, string.Empty);
+		GameObject equip = obj(piece + "Equip", panel);
+		equip.AddComponent<BoxCollider>();
+		equip.AddComponent<UpgradeEquipBtn>().upgradeBtnController = btn;
+		btn.uiLabel_equip = label(piece + "EquipLabel", equip, string.Empty);
 		return btn;
 	}
 }

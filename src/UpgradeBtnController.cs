@@ -26,7 +26,6 @@ public class UpgradeBtnController : MonoBehaviour
 	
 	public UILabel uiLabel_level;
 	public UILabel uiLabel_price;
-	public GameObject go_equip;
 	public UILabel uiLabel_equip;
 	
 	public void initUpgradeBtn()
@@ -34,8 +33,6 @@ public class UpgradeBtnController : MonoBehaviour
 		int level = getLevel();
 		uiLabel_level.text = level.ToString() + "/" + maxLevel.ToString();
 		uiLabel_price.text = level < maxLevel ? prices[level].ToString("#,##0") : "MAX";
-		// A piece not bought yet has nothing to put on.
-		go_equip.SetActiveRecursively(level > 0);
 		uiLabel_equip.text = isEquiped() ? "On" : "Off";
 	}
 	
@@ -60,10 +57,13 @@ public class UpgradeBtnController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The equip toggle's tap: the store writes the flipped flag and shows or hides the piece.
+	/// The equip toggle's tap: the store writes the flipped flag and shows or hides the piece. A
+	/// piece not bought yet has nothing to put on.
 	/// </summary>
 	public void toggleEquip()
 	{
+		if (getLevel() == 0) return;
+		
 		if (OnUtilEquiped != null)
 		{
 			OnUtilEquiped(utilityType, !isEquiped());
