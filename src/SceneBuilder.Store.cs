@@ -49,7 +49,7 @@ public static partial class SceneBuilder
 		shop.previousBtn = shopButton("PreviousButton", ui, shop, CharacterShopBtn.CharacterShopBtnType.Previous, out shop.previousBtnColl);
 		BoxCollider backCollider;
 		// Back closes the store itself; its GuiEvents takes the game back to where the store was opened.
-		shopButton("BackButton", ui, shop, CharacterShopBtn.CharacterShopBtnType.Back, out backCollider);
+		shopButton("StoreBackButton", ui, shop, CharacterShopBtn.CharacterShopBtnType.Back, out backCollider);
 		GuiEvents backEvents = backCollider.gameObject.AddComponent<GuiEvents>();
 		backEvents.guiEventType = GuiEvents.GuiEventType.BackMenuFromCharacterStore;
 		

@@ -93,7 +93,7 @@ public class StoreTests
 		Assert.DoesNotContain("TutorialText", screen);
 		Assert.False(PlayerData.isFirstTimeInCharStore);
 
-		screen = Game.Type("tap BackButton\nwait 1.2\nscreen");
+		screen = Game.Type("tap StoreBackButton\nwait 1.2\nscreen");
 		Assert.Equal(GameController.gameState.titleScreen, game.currentGameState);
 		Assert.Contains("label TitleLabel", screen);
 		Assert.DoesNotContain("PageLabel", screen);
