@@ -23,7 +23,7 @@ public partial class GameController
 		StoreCharacter.OnPurchasedChar += onPurchasedChar;
 		StoreCharacter.OnPurchasedCharNotEnoughCoins += showNotEnoughCoinsDialog;
 		UpgradeBtnController.OnUtilUpgraded += onUtilUpgraded;
-		// The bundle's settings are picked in GameCharSceneSetting's Start; its Awake has mapped them.
+		// GameCharSceneSetting's Start, which picks the bundle, may run after this; its Awake has mapped them.
 		GameCharSceneSetting setting = GameCharSceneSetting.GetGameCharSceneSetting();
 		PlayerData.setCharacterUnlocked(setting.GameCharSceneMaps[AppConfigController.GetCurrentAppConfig().bundleID].ownedChar, true);
 	}
