@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public partial class GameController
 {
-	public static void ClosePopUp()
-	{
-	}
-	
 	public void continueGame()
 	{
 	}
@@ -22,5 +18,4 @@ public partial class GameController
 	}
 	
 	public void disableAskForContinueDialog() { }
-	public void disableNotEnoughCoinsDialog() { }
 }

@@ -103,6 +103,7 @@ public partial class GameController : MonoBehaviour
 	{
 		CoinController.CoinEvent += onCoinCollected;
 		EventSystemController.OnEventBannerLoadCompleted += onEventBannerLoaded;
+		addCharacterStoreListeners();
 		toTitle();
 	}
 	
@@ -110,6 +111,7 @@ public partial class GameController : MonoBehaviour
 	{
 		CoinController.CoinEvent -= onCoinCollected;
 		EventSystemController.OnEventBannerLoadCompleted -= onEventBannerLoaded;
+		removeCharacterStoreListeners();
 	}
 	
 	void Update()
@@ -159,6 +161,7 @@ public partial class GameController : MonoBehaviour
 			case gameState.IAP: hideDialog(uibt_IAP); break;
 			case gameState.dailyBonus: hideDialog(uibt_dailyBonus); break;
 			case gameState.facebookList: hideFacebookList(); break;
+			case gameState.characterStore: characterShopController.enableShop(false); break;
 		}
 	}
 	
@@ -177,6 +180,7 @@ public partial class GameController : MonoBehaviour
 			case gameState.IAP: showDialog(go_IAP, uibt_IAP); iapViewController.Init(); break;
 			case gameState.dailyBonus: showDialog(go_dailyBonus, uibt_dailyBonus); dailyBonusController.initDailyBonusPage(); break;
 			case gameState.facebookList: showDialog(go_facebookList, uibt_facebookList); break;
+			case gameState.characterStore: characterShopController.enableShop(true); break;
 		}
 	}
 	
@@ -246,6 +250,8 @@ public partial class GameController : MonoBehaviour
 				openDialog(gameState.store);
 				break;
 			case GuiEvents.GuiEventType.IAP:
+				// From the not-enough-coins pop-up the packs open over the store, which comes back after.
+				if(currentGameState == gameState.notEnoughCoins) notEnoughCoinsToCoinPacks();
 				openIAP();
 				break;
 			case GuiEvents.GuiEventType.DailyBonus:
@@ -262,6 +268,12 @@ public partial class GameController : MonoBehaviour
 				break;
 			case GuiEvents.GuiEventType.LeaderBoard:
 				showLeaderBoard();
+				break;
+			case GuiEvents.GuiEventType.CharacterStore:
+				openCharacterStore();
+				break;
+			case GuiEvents.GuiEventType.BackMenuFromCharacterStore:
+				closeCharacterStore();
 				break;
 		}
 	}

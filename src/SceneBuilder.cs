@@ -40,6 +40,7 @@ public static partial class SceneBuilder
 		buildMenus();
 		buildSocial();
 		buildBanner();
+		buildStore();
 		
 		foreach(GameObject go in _hidden) go.SetActiveRecursively(false);
 		Engine.EndLoad();

@@ -16,7 +16,7 @@ public class BannerTests
 		Game.Start();
 		Application.openedURLs.Clear();
 		Assert.DoesNotContain("Banner", Game.Type("screen"));
-		Assert.Contains(", Banner, BannerClose\n", Game.Type("wait 0.5\nscreen"));
+		Assert.Contains(", Banner, BannerClose", Game.Type("wait 0.5\nscreen"));
 		Assert.Equal(32, Game.Find<BannerViewController>().uiTexture_banner.mainTexture.width);
 
 		Game.Type("tap Banner");
