@@ -17,10 +17,6 @@ public partial class GameController
 	{
 	}
 	
-	public void continueGame()
-	{
-	}
-	
 	public void checkGetStamp()
 	{
 	}
@@ -29,15 +25,6 @@ public partial class GameController
 	{
 	}
 	
-	public void setMapUILabel()
-	{
-	}
-	
-	public void disableMapAnimation()
-	{
-	}
-	
-	public void disableAskForContinueDialog() { }
 	public void disableOptions() { }
 	public void enableOptionsDragging() { }
 	public void disableStats() { }

@@ -102,12 +102,14 @@ public partial class GameController : MonoBehaviour
 	void Start()
 	{
 		CoinController.CoinEvent += onCoinCollected;
+		addContinueListeners();
 		toTitle();
 	}
 	
 	void OnDestroy()
 	{
 		CoinController.CoinEvent -= onCoinCollected;
+		removeContinueListeners();
 	}
 	
 	void Update()
@@ -118,12 +120,14 @@ public partial class GameController : MonoBehaviour
 			_lastDistance = playerController.distanceTravelled;
 			_score += metres * scorePerMetre * (starSegmentLevel + 1);
 			currentScore = (int)_score;
+			updateThemeChange();
 		}
 		if(go_HUD.active)
 		{
 			uiLabel_score.text = currentScore.ToString("#,##0");
 			uiLabel_coins.text = currentCoins.ToString("#,##0");
 			uiLabel_distance.text = ((int)playerController.distanceTravelled).ToString() + "m";
+			updateRunLabels();
 		}
 	}
 	
@@ -148,6 +152,7 @@ public partial class GameController : MonoBehaviour
 		{
 			case gameState.titleScreen: hideDialog(uibt_titleScreen); break;
 			case gameState.pauseMenu: hideDialog(uibt_pause); break;
+			case gameState.askForContinue: hideDialog(uibt_askForContinue); break;
 			case gameState.missionReport: hideDialog(uibt_missionReport); break;
 			case gameState.gameOver: hideDialog(uibt_gameOver); break;
 		}
@@ -211,6 +216,9 @@ public partial class GameController : MonoBehaviour
 			case GuiEvents.GuiEventType.MissionReport:
 				toMissionReport();
 				break;
+			case GuiEvents.GuiEventType.Continue:
+				if(currentGameState == gameState.askForContinue) useResurrect();
+				break;
 			case GuiEvents.GuiEventType.GameOver:
 				toGameOver();
 				break;
@@ -225,6 +233,7 @@ public partial class GameController : MonoBehaviour
 	void toTitle()
 	{
 		CancelInvoke("toMissionReport");
+		CancelInvoke("toAskForContinue");
 		setState(gameState.titleScreen);
 		go_HUD.SetActiveRecursively(false);
 		showDialog(go_titleScreen, uibt_titleScreen);
@@ -243,6 +252,7 @@ public partial class GameController : MonoBehaviour
 		numResurrectUsed = 0;
 		isAheadUsed = false;
 		starSegmentLevel = 0;
+		resetStarMeter();
 		_score = 0;
 		_lastDistance = 0;
 		PowerupCoinsValue = PlayerData.powerupCoinValues;
@@ -269,7 +279,8 @@ public partial class GameController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Counts the death by its cause; the mission report follows.
+	/// Counts the death by its cause and empties the star meter; the question that may continue
+	/// the run follows.
 	/// </summary>
 	public void playerKilled(PlayerController.playerCollisionResult result)
 	{
@@ -287,7 +298,8 @@ public partial class GameController : MonoBehaviour
 				PlayerData.numOfKillsByCrash++;
 				break;
 		}
-		Invoke("toMissionReport", deathDelay);
+		emptyStarMeter();
+		Invoke("toAskForContinue", deathDelay);
 	}
 	
 	/// <summary>
@@ -316,6 +328,7 @@ public partial class GameController : MonoBehaviour
 		if(currentScore > PlayerData.highestScore) PlayerData.highestScore = currentScore;
 		if(distance > PlayerData.longestRun) PlayerData.longestRun = distance;
 		if(currentCoins > PlayerData.mostCoins) PlayerData.mostCoins = currentCoins;
+		if(_bestMultiplier > PlayerData.highestMultiplier) PlayerData.highestMultiplier = _bestMultiplier;
 		PlayerData.totalGames++;
 		PlayerData.totalDistance += distance;
 		PlayerData.totalCoins += currentCoins;

@@ -75,6 +75,12 @@ public class PlayerController : MonoBehaviour
 	public float leanDistance = 0.5f;
 	// Cells the road is laid ahead of the runner.
 	public int cellsAhead = 6;
+	// A power-up lasts powerupTime plus powerupTimePerLevel for each level of its upgrade.
+	public float powerupTime = 5f;
+	public float powerupTimePerLevel = 2f;
+	public float shortInvisibleTime = 3f;
+	// Coins a mega coin gives for each level of its upgrade.
+	public int megaCoinsPerLevel = 50;
 	#endregion
 	
 	#region RUN STATE
@@ -106,6 +112,7 @@ public class PlayerController : MonoBehaviour
 	void Start()
 	{
 		InputController.InputEvent += onInput;
+		PowerupsController.PowerupEvent += powerupEvent;
 		configureAnimations();
 		playRandomAnimation(clipsIdle);
 	}
@@ -113,6 +120,7 @@ public class PlayerController : MonoBehaviour
 	void OnDestroy()
 	{
 		InputController.InputEvent -= onInput;
+		PowerupsController.PowerupEvent -= powerupEvent;
 	}
 	
 	bool isRunner
@@ -146,6 +154,23 @@ public class PlayerController : MonoBehaviour
 		enableWings(false);
 		checkAndEnableUpgrades();
 		extendRoad();
+		updateTransform();
+		playRandomAnimation(clipsRun);
+	}
+	
+	/// <summary>
+	/// Brings the dead runner back to life at the start of the cell it fell on, running.
+	/// </summary>
+	public void resume()
+	{
+		cellProgress = 0;
+		pendingDirection = currentDirection;
+		currentAction = playerAction.running;
+		deathCause = playerCollisionResult.none;
+		_jump = -1;
+		_duck = 0;
+		_stumbleTime = 0;
+		_turnChecked = null;
 		updateTransform();
 		playRandomAnimation(clipsRun);
 	}
@@ -357,6 +382,63 @@ public class PlayerController : MonoBehaviour
 		_duck = 0;
 		playRandomAnimation(clipsDeath);
 		gameController.playerKilled(result);
+	}
+	#endregion
+	
+	#region POWER-UPS
+	/// <summary>
+	/// Gives the runner a collected power-up's effect for a time that grows with its level.
+	/// </summary>
+	public void powerupEvent(PowerupsController.PowerupType type)
+	{
+		if(!isRunner) return;
+		switch(type)
+		{
+			case PowerupsController.PowerupType.Boost:
+				isBoosting = true;
+				enableWings(true);
+				restartTimer("endBoost", PlayerData.powerupBoost);
+				break;
+			case PowerupsController.PowerupType.Invisible:
+				isInvisible = true;
+				restartTimer("endInvisible", PlayerData.powerupInvisibility);
+				break;
+			case PowerupsController.PowerupType.Magnet:
+				magnetActive = true;
+				restartTimer("endMagnet", PlayerData.powerupMagnet);
+				break;
+			case PowerupsController.PowerupType.MegaCoin:
+				gameController.currentCoins += megaCoinsPerLevel * PlayerData.powerupMegaCoin;
+				break;
+			case PowerupsController.PowerupType.ShortInvisible:
+				isInvisible = true;
+				CancelInvoke("endInvisible");
+				Invoke("endInvisible", shortInvisibleTime);
+				return;
+		}
+		gameController.numPowerupsCollected++;
+	}
+	
+	void restartTimer(string end, int level)
+	{
+		CancelInvoke(end);
+		Invoke(end, powerupTime + powerupTimePerLevel * level);
+	}
+	
+	void endBoost()
+	{
+		isBoosting = false;
+		enableWings(false);
+	}
+	
+	void endInvisible()
+	{
+		isInvisible = false;
+	}
+	
+	void endMagnet()
+	{
+		magnetActive = false;
 	}
 	#endregion
 	

@@ -197,7 +197,7 @@ public class RoadCell
 		}
 	}
 	
-	static bool isLeftTurn(cellDirection dir) {
+	public static bool isLeftTurn(cellDirection dir) {
 		return dir == cellDirection.north_west || dir == cellDirection.west_south || dir == cellDirection.south_east || dir == cellDirection.east_north;
 	}
 	#endregion

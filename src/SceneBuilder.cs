@@ -35,6 +35,7 @@ public static partial class SceneBuilder
 		
 		buildRoad();
 		buildRun();
+		buildContinue();
 		
 		foreach(GameObject go in _hidden) go.SetActiveRecursively(false);
 		Engine.EndLoad();
