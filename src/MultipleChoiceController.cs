@@ -65,6 +65,8 @@ public class MultipleChoiceController : MonoBehaviour
 	public IEnumerator startCountDown(string questionID)
 	{
 		int countDown = ++_countDown;
+		// The question page listens from its Start on, which runs once it has been shown a frame.
+		yield return null;
 		for(int i = countDownSeconds; i > 0; i--)
 		{
 			if(OnCountDownUpdated != null) OnCountDownUpdated(i);
