@@ -232,7 +232,6 @@ public partial class GameController : MonoBehaviour
 	#region RUN
 	void toTitle()
 	{
-		CancelInvoke("toMissionReport");
 		CancelInvoke("toAskForContinue");
 		setState(gameState.titleScreen);
 		go_HUD.SetActiveRecursively(false);
