@@ -104,6 +104,7 @@ public partial class GameController : MonoBehaviour
 		CoinController.CoinEvent += onCoinCollected;
 		EventSystemController.OnEventBannerLoadCompleted += onEventBannerLoaded;
 		addCharacterStoreListeners();
+		addContinueListeners();
 		toTitle();
 	}
 	
@@ -112,6 +113,7 @@ public partial class GameController : MonoBehaviour
 		CoinController.CoinEvent -= onCoinCollected;
 		EventSystemController.OnEventBannerLoadCompleted -= onEventBannerLoaded;
 		removeCharacterStoreListeners();
+		removeContinueListeners();
 	}
 	
 	void Update()
@@ -122,12 +124,14 @@ public partial class GameController : MonoBehaviour
 			_lastDistance = playerController.distanceTravelled;
 			_score += metres * scorePerMetre * (starSegmentLevel + 1);
 			currentScore = (int)_score;
+			updateThemeChange();
 		}
 		if(go_HUD.active)
 		{
 			uiLabel_score.text = currentScore.ToString("#,##0");
 			uiLabel_coins.text = currentCoins.ToString("#,##0");
 			uiLabel_distance.text = ((int)playerController.distanceTravelled).ToString() + "m";
+			updateRunLabels();
 		}
 	}
 	
@@ -152,6 +156,7 @@ public partial class GameController : MonoBehaviour
 		{
 			case gameState.titleScreen: hideDialog(uibt_titleScreen); break;
 			case gameState.pauseMenu: hideDialog(uibt_pause); break;
+			case gameState.askForContinue: hideDialog(uibt_askForContinue); break;
 			case gameState.missionReport: hideDialog(uibt_missionReport); break;
 			case gameState.gameOver: hideDialog(uibt_gameOver); break;
 			case gameState.options: hideDialog(uibt_options); break;
@@ -231,6 +236,9 @@ public partial class GameController : MonoBehaviour
 			case GuiEvents.GuiEventType.MissionReport:
 				toMissionReport();
 				break;
+			case GuiEvents.GuiEventType.Continue:
+				if(currentGameState == gameState.askForContinue) useResurrect();
+				break;
 			case GuiEvents.GuiEventType.GameOver:
 				toGameOver();
 				break;
@@ -282,7 +290,7 @@ public partial class GameController : MonoBehaviour
 	#region RUN
 	void toTitle()
 	{
-		CancelInvoke("toMissionReport");
+		CancelInvoke("toAskForContinue");
 		setState(gameState.titleScreen);
 		go_HUD.SetActiveRecursively(false);
 		showDialog(go_titleScreen, uibt_titleScreen);
@@ -303,6 +311,7 @@ public partial class GameController : MonoBehaviour
 		numResurrectUsed = 0;
 		isAheadUsed = false;
 		starSegmentLevel = 0;
+		resetStarMeter();
 		_score = 0;
 		_lastDistance = 0;
 		PowerupCoinsValue = PlayerData.powerupCoinValues;
@@ -329,7 +338,8 @@ public partial class GameController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Counts the death by its cause; the mission report follows.
+	/// Counts the death by its cause and empties the star meter; the question that may continue
+	/// the run follows.
 	/// </summary>
 	public void playerKilled(PlayerController.playerCollisionResult result)
 	{
@@ -347,7 +357,8 @@ public partial class GameController : MonoBehaviour
 				PlayerData.numOfKillsByCrash++;
 				break;
 		}
-		Invoke("toMissionReport", deathDelay);
+		emptyStarMeter();
+		Invoke("toAskForContinue", deathDelay);
 	}
 	
 	/// <summary>
@@ -376,6 +387,7 @@ public partial class GameController : MonoBehaviour
 		if(currentScore > PlayerData.highestScore) PlayerData.highestScore = currentScore;
 		if(distance > PlayerData.longestRun) PlayerData.longestRun = distance;
 		if(currentCoins > PlayerData.mostCoins) PlayerData.mostCoins = currentCoins;
+		if(_bestMultiplier > PlayerData.highestMultiplier) PlayerData.highestMultiplier = _bestMultiplier;
 		PlayerData.totalGames++;
 		PlayerData.totalDistance += distance;
 		PlayerData.totalCoins += currentCoins;

@@ -41,6 +41,7 @@ public static partial class SceneBuilder
 		buildSocial();
 		buildBanner();
 		buildStore();
+		buildContinue();
 		
 		foreach(GameObject go in _hidden) go.SetActiveRecursively(false);
 		Engine.EndLoad();

@@ -155,7 +155,7 @@ public class RunTests
 		RunTo(cells[2], 0.9f);
 		Assert.Equal(2, game.numStumbles);
 		Assert.Equal(PlayerController.playerCollisionResult.caughtByMonster, runner.deathCause);
-		Assert.Contains("label MissionReportLabel: Amateur Jogger", Game.Type("wait 2\nscreen"));
+		Assert.Contains("label MissionReportLabel: Amateur Jogger", Game.Type("wait 2\ntap NoThanksButton\nwait 1\nscreen"));
 	}
 
 	[Fact]
