@@ -154,7 +154,10 @@ public partial class GameController : MonoBehaviour
 	{
 		switch(state)
 		{
-			case gameState.titleScreen: hideDialog(uibt_titleScreen); break;
+			case gameState.titleScreen:
+				hideDialog(uibt_titleScreen);
+				if(BannerViewController.GetInstance().isInBanner()) BannerViewController.GetInstance().showBanner(false);
+				break;
 			case gameState.pauseMenu: hideDialog(uibt_pause); break;
 			case gameState.askForContinue: hideDialog(uibt_askForContinue); break;
 			case gameState.missionReport: hideDialog(uibt_missionReport); break;
@@ -367,7 +370,6 @@ public partial class GameController : MonoBehaviour
 	public void toMissionReport()
 	{
 		if(currentGameState == gameState.missionReport || currentGameState == gameState.gameOver) return;
-		CancelInvoke("toMissionReport");
 		finishRun();
 		setState(gameState.missionReport);
 		go_HUD.SetActiveRecursively(false);
