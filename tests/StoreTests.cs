@@ -42,6 +42,13 @@ public class StoreTests
 		Assert.Equal(GameController.gameState.characterStore, game.currentGameState);
 		Assert.DoesNotContain("NotEnoughCoins", screen);
 		Assert.Contains("label PageLabel: 3/6", screen);
+
+		// The coin packs asked for from the pop-up close back to the store on the same character.
+		Game.Type("tap BuyButton\nwait 0.5\ntap GetCoinsButton\nwait 1.2");
+		Assert.Equal(GameController.gameState.IAP, game.currentGameState);
+		screen = Game.Type("tap IAPBack\nwait 1\nscreen");
+		Assert.Equal(GameController.gameState.characterStore, game.currentGameState);
+		Assert.Contains("label PageLabel: 3/6", screen);
 	}
 
 	[Fact]
