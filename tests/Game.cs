@@ -29,6 +29,8 @@ public static class Game
 	/// one to restart it.</summary>
 	public static void Start(bool keepPrefs = false, int seed = 1)
 	{
+		// The game formats numbers by the culture; the tests read them as the invariant one writes.
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		Engine.Unload();
 		foreach (Type t in typeof(GameStart).Assembly.GetTypes())
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
