@@ -397,32 +397,31 @@ public class PlayerController : MonoBehaviour
 			case PowerupsController.PowerupType.Boost:
 				isBoosting = true;
 				enableWings(true);
-				restartTimer("endBoost", PlayerData.powerupBoost);
+				restartTimer("endBoost", powerupTime + powerupTimePerLevel * PlayerData.powerupBoost);
 				break;
 			case PowerupsController.PowerupType.Invisible:
 				isInvisible = true;
-				restartTimer("endInvisible", PlayerData.powerupInvisibility);
+				restartTimer("endInvisible", powerupTime + powerupTimePerLevel * PlayerData.powerupInvisibility);
 				break;
 			case PowerupsController.PowerupType.Magnet:
 				magnetActive = true;
-				restartTimer("endMagnet", PlayerData.powerupMagnet);
+				restartTimer("endMagnet", powerupTime + powerupTimePerLevel * PlayerData.powerupMagnet);
 				break;
 			case PowerupsController.PowerupType.MegaCoin:
 				gameController.currentCoins += megaCoinsPerLevel * PlayerData.powerupMegaCoin;
 				break;
 			case PowerupsController.PowerupType.ShortInvisible:
 				isInvisible = true;
-				CancelInvoke("endInvisible");
-				Invoke("endInvisible", shortInvisibleTime);
+				restartTimer("endInvisible", shortInvisibleTime);
 				return;
 		}
 		gameController.numPowerupsCollected++;
 	}
 	
-	void restartTimer(string end, int level)
+	void restartTimer(string end, float seconds)
 	{
 		CancelInvoke(end);
-		Invoke(end, powerupTime + powerupTimePerLevel * level);
+		Invoke(end, seconds);
 	}
 	
 	void endBoost()
