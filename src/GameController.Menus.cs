@@ -19,6 +19,7 @@ public partial class GameController
 	public GameObject go_store;
 	public UIButtonTween uibt_store;
 	public UIDraggableCamera uiDragCam_store;
+	public UILabel uiLabel_storeCoins;
 	public GameObject go_IAP;
 	public UIButtonTween uibt_IAP;
 	public UIDraggableCamera uiDragCam_IAP;
@@ -33,6 +34,7 @@ public partial class GameController
 	/// </summary>
 	void openDialog(gameState state)
 	{
+		_openedFrom[(int)state] = currentGameState;
 		setState(state);
 		showStateDialog(state);
 	}
@@ -45,6 +47,20 @@ public partial class GameController
 		if(OnInPurchaseDialog != null)
 			OnInPurchaseDialog(currentGameState);
 		openDialog(gameState.IAP);
+	}
+	
+	/// <summary>
+	/// A power-up level bought in the store: the missions that count the levels are checked.
+	/// </summary>
+	public void onPowerupUpgraded()
+	{
+		missionsController.checkNonGameplayMissions();
+		showStoreCoins();
+	}
+	
+	void showStoreCoins()
+	{
+		uiLabel_storeCoins.text = PlayerData.availableCoins.ToString("#,##0");
 	}
 	
 	void showStats()

@@ -9,13 +9,6 @@ public partial class GameController
 	public UIButtonTween uibt_facebookList;
 	public FacebookRankingController facebookRanking;
 	
-	void toFacebookList()
-	{
-		setState(gameState.facebookList);
-		showStateDialog(gameState.facebookList);
-		facebookRanking.Init();
-	}
-	
 	void hideFacebookList()
 	{
 		facebookRanking.resetFBFDScore();

@@ -14,6 +14,8 @@ public partial class GameController
 	private gameState _characterStoreOpenedFrom;
 	private CameraController.cameraMode _cameraModeBeforeStore;
 	private Transform _cameraTargetBeforeStore;
+	// The store that the not-enough-coins pop-up opened over.
+	private gameState _notEnoughCoinsOpenedFrom;
 	
 	/// <summary>
 	/// Listens to the store's purchases; a new player owns the bundle's own character.
@@ -63,31 +65,33 @@ public partial class GameController
 	}
 	
 	/// <summary>
-	/// Opens over the store, which stays open beneath.
+	/// Opens over the store, the character store or the power-ups' one, which stays open beneath.
 	/// </summary>
 	public void showNotEnoughCoinsDialog()
 	{
+		if(currentGameState == gameState.notEnoughCoins) return;
+		_notEnoughCoinsOpenedFrom = currentGameState;
 		currentGameState = gameState.notEnoughCoins;
 		showDialog(go_notEnoughCoins, uibt_notEnoughCoins);
 	}
 	
 	/// <summary>
-	/// The pop-up's close button: back to the store beneath.
+	/// The pop-up's close button: back to the store it opened over.
 	/// </summary>
 	public static void ClosePopUp()
 	{
-		_Instance.currentGameState = gameState.characterStore;
+		_Instance.currentGameState = _Instance._notEnoughCoinsOpenedFrom;
 		hideDialog(_Instance.uibt_notEnoughCoins);
 	}
 	
 	/// <summary>
-	/// The coin packs asked for from the not-enough-coins pop-up: the pop-up closes and the store
-	/// remembers its character, so the packs open from the store and close back to it.
+	/// The coin packs asked for from the not-enough-coins pop-up: the pop-up closes and the
+	/// character store remembers its character, so the packs open from the store and close back to it.
 	/// </summary>
 	public void notEnoughCoinsToCoinPacks()
 	{
 		ClosePopUp();
-		if (OnInPurchaseDialogFromCharStore != null)
+		if (currentGameState == gameState.characterStore && OnInPurchaseDialogFromCharStore != null)
 		{
 			OnInPurchaseDialogFromCharStore();
 		}

@@ -89,7 +89,8 @@ public partial class GameController : MonoBehaviour
 	#endregion
 	
 	private static GameController _Instance;
-	private gameState _previousGameState;
+	// The state each dialog was opened from, where its Back goes.
+	private gameState[] _openedFrom = new gameState[Enum.GetValues(typeof(gameState)).Length];
 	private float _score;
 	private float _lastDistance;
 	
@@ -146,7 +147,6 @@ public partial class GameController : MonoBehaviour
 	void setState(gameState state)
 	{
 		hideStateDialog(currentGameState);
-		_previousGameState = currentGameState;
 		currentGameState = state;
 	}
 	
@@ -184,10 +184,10 @@ public partial class GameController : MonoBehaviour
 			case gameState.options: showDialog(go_options, uibt_options); break;
 			case gameState.stats: showDialog(go_stats, uibt_stats); showStats(); break;
 			case gameState.missions: showDialog(go_missions, uibt_missions); break;
-			case gameState.store: showDialog(go_store, uibt_store); break;
+			case gameState.store: showDialog(go_store, uibt_store); showStoreCoins(); break;
 			case gameState.IAP: showDialog(go_IAP, uibt_IAP); iapViewController.Init(); break;
 			case gameState.dailyBonus: showDialog(go_dailyBonus, uibt_dailyBonus); dailyBonusController.initDailyBonusPage(); break;
-			case gameState.facebookList: showDialog(go_facebookList, uibt_facebookList); break;
+			case gameState.facebookList: showDialog(go_facebookList, uibt_facebookList); facebookRanking.Init(); break;
 			case gameState.characterStore: characterShopController.enableShop(true); break;
 		}
 	}
@@ -197,7 +197,7 @@ public partial class GameController : MonoBehaviour
 	/// </summary>
 	void toPreviousState()
 	{
-		setState(_previousGameState);
+		setState(_openedFrom[(int)currentGameState]);
 		showStateDialog(currentGameState);
 	}
 	
@@ -272,7 +272,7 @@ public partial class GameController : MonoBehaviour
 				Application.OpenURL(AppConfigController.GetCurrentAppConfig().privacyURL);
 				break;
 			case GuiEvents.GuiEventType.Facebook:
-				toFacebookList();
+				openDialog(gameState.facebookList);
 				break;
 			case GuiEvents.GuiEventType.PostScoreFB:
 				postScoreFB();

@@ -65,6 +65,20 @@ public static partial class SceneBuilder
 		GameObject store = menu("Store", "Store", "storeTweeningFinish", out gameController.uibt_store);
 		gameController.go_store = store;
 		gameController.uiDragCam_store = dragCamera(store);
+		gameController.uiLabel_storeCoins = label("StoreCoinsLabel", store, string.Empty);
+		// One price table for the five power-ups, as the gear has: prices[0] buys level 1.
+		int[] powerupPrices = { 250, 500, 1000, 2000, 4000 };
+		for(PowerupsController.PowerupType type = PowerupsController.PowerupType.Boost; type <= PowerupsController.PowerupType.CoinValue; type++) {
+			GameObject powerup = obj(type + "Upgrade", store);
+			powerup.AddComponent<BoxCollider>();
+			PowerupUpgradeBtn btn = powerup.AddComponent<PowerupUpgradeBtn>();
+			btn.gameController = gameController;
+			btn.powerupType = type;
+			btn.prices = powerupPrices;
+			btn.maxLevel = powerupPrices.Length;
+			btn.uiLabel_level = label(type + "Level", powerup, string.Empty);
+			btn.uiLabel_price = label(type + "Price", powerup, string.Empty);
+		}
 		
 		GameObject iap = menu("IAP", "Coin packs", "iapTweeningFinish", out gameController.uibt_IAP);
 		gameController.go_IAP = iap;

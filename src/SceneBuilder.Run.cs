@@ -86,7 +86,8 @@ public static partial class SceneBuilder
 		gameController.uiLabel_score = label("ScoreLabel", hud, "0");
 		gameController.uiLabel_coins = label("CoinsLabel", hud, "0");
 		gameController.uiLabel_distance = label("DistanceLabel", hud, "0m");
-		gameController.uiLabel_missionUnlocked = label("MissionUnlockedLabel", hud, string.Empty);
+		// The mission notice shows over the menus too, where buying accomplishes missions.
+		gameController.uiLabel_missionUnlocked = label("MissionUnlockedLabel", _ui, string.Empty);
 		button("PauseButton", hud, GuiEvents.GuiEventType.Pause);
 		_hidden.Add(hud);
 		

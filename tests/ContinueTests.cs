@@ -12,14 +12,15 @@ public class ContinueTests
 	GameController gc;
 	PlayerController runner;
 
-	void StartRun(Action before = null)
+	/// <summary>Starts a run from the title, after the commands typed there.</summary>
+	void StartRun(Action before = null, string onTitle = "")
 	{
 		Game.FreshPrefs();
 		if (before != null) before();
 		Game.Start();
 		gc = SceneBuilder.gameController;
 		runner = gc.playerController;
-		Game.Type("tap StartButton\nwait 0.5");
+		Game.Type(onTitle + "tap StartButton\nwait 0.5");
 	}
 
 	/// <summary>Runs frames until the condition holds, at most the given seconds.</summary>
@@ -43,9 +44,11 @@ public class ContinueTests
 	}
 
 	[Fact]
-	public void CollectedBoostSpeedsTheRunnerWithWingsForItsTimeThenEnds()
+	public void BoostBoughtInTheStoreIsPlacedAndSpeedsTheRunnerWithWingsForItsTimeThenEnds()
 	{
-		StartRun(() => PlayerData.powerupBoost = 2);
+		StartRun(() => PlayerData.availableCoins = 1000, "tap StoreButton\nwait 0.5\ntap BoostUpgrade\ntap BoostUpgrade\ntap StoreBack\nwait 0.5\n");
+		Assert.Equal(2, PlayerData.powerupBoost);
+		Assert.Equal(250, PlayerData.availableCoins);
 		gc.globalSettings.powerupAppearChance = 1f;
 		// Leaning aside passes the bombs in the middle of the road, close enough to the power-ups.
 		Game.Type("tilt 0.6");

@@ -86,6 +86,53 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void StoreSellsPowerupLevelsUpToFiveThenThePopUpOpensOverItAndLeadsBack()
+	{
+		Game.FreshPrefs();
+		PlayerData.availableCoins = 8000;
+		StartGame();
+		string screen = Game.Type("tap StoreButton\nwait 0.5\ntap MagnetUpgrade\nscreen");
+		Assert.Contains("label MagnetLevel: 1/5", screen);
+		Assert.Contains("label MagnetPrice: 500", screen);
+		Assert.Contains("label StoreCoinsLabel: 7,750", screen);
+		screen = Game.Type("tap MagnetUpgrade\ntap MagnetUpgrade\ntap MagnetUpgrade\ntap MagnetUpgrade\ntap MagnetUpgrade\nscreen");
+		Assert.Contains("label MagnetPrice: MAX", screen);
+		Assert.Equal(5, PlayerData.powerupMagnet);
+		Assert.Equal(250, PlayerData.availableCoins);
+
+		Game.Type("tap BoostUpgrade\ntap BoostUpgrade\nwait 0.5");
+		Assert.Equal(State.notEnoughCoins, game.currentGameState);
+		Assert.Equal(1, PlayerData.powerupBoost);
+		Assert.Equal(0, PlayerData.availableCoins);
+		Game.Type("tap NotEnoughCoinsClose\nwait 0.5");
+		Assert.Equal(State.store, game.currentGameState);
+		Assert.False(game.go_notEnoughCoins.active);
+
+		Game.Type("tap BoostUpgrade\nwait 0.5\ntap GetCoinsButton\nwait 0.5\ntap IAPBack\nwait 0.5");
+		Assert.Equal(State.store, game.currentGameState);
+		Assert.True(game.go_store.active);
+		Game.Type("tap StoreBack\nwait 0.5");
+		Assert.Equal(State.titleScreen, game.currentGameState);
+	}
+
+	[Fact]
+	public void BuyingTheFivePowerupsFirstLevelsAccomplishesBasicPowers()
+	{
+		Game.FreshPrefs();
+		PlayerData.availableCoins = 1250;
+		StartGame();
+		string screen = Game.Type("tap StoreButton\nwait 0.5\ntap BoostUpgrade\ntap InvisibleUpgrade\ntap MagnetUpgrade\ntap MegaCoinUpgrade\nscreen");
+		Assert.DoesNotContain("MissionUnlockedLabel", screen);
+		screen = Game.Type("tap CoinValueUpgrade\nscreen");
+		Assert.Contains("label MissionUnlockedLabel: Mission accomplished: All Prepped", screen);
+		Assert.True(PlayerData.getMission(MissionsController.MissionList.BasicPowers));
+
+		Game.Type("tap StoreBack\nwait 0.5\ntap MissionsButton\nwait 0.5");
+		Mission row = Object.FindObjectsOfType(typeof(Mission)).Cast<Mission>().Single(m => m.missionType == MissionsController.MissionList.BasicPowers);
+		Assert.True(row.spriteDone.gameObject.active);
+	}
+
+	[Fact]
 	public void PacksFailUnpaidAndAddTheirPointsWhenPaid()
 	{
 		Game.FreshPrefs();
