@@ -10,6 +10,8 @@ public partial class GameController
 	public GameObject go_options;
 	public UIButtonTween uibt_options;
 	public UIDraggableCamera uiDragCam_options;
+	public UISlider uiSlider_soundVolume;
+	public UISlider uiSlider_sensitivity;
 	public GameObject go_stats;
 	public UIButtonTween uibt_stats;
 	public UILabel uiLabel_stats;
@@ -47,6 +49,27 @@ public partial class GameController
 		if(OnInPurchaseDialog != null)
 			OnInPurchaseDialog(currentGameState);
 		openDialog(gameState.IAP);
+	}
+	
+	/// <summary>
+	/// The options' sliders show the saved settings.
+	/// </summary>
+	void showOptions()
+	{
+		uiSlider_soundVolume.sliderValue = PlayerData.settingsSoundVolume;
+		uiSlider_sensitivity.sliderValue = PlayerData.settingsSensitivity;
+	}
+	
+	// A slider moved saves its setting: the volume's listeners take it at once, and the next run's
+	// input reads the sensitivity.
+	void onSoundVolumeSlider(float value)
+	{
+		PlayerData.settingsSoundVolume = value;
+	}
+	
+	void onSensitivitySlider(float value)
+	{
+		PlayerData.settingsSensitivity = value;
 	}
 	
 	/// <summary>

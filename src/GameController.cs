@@ -181,7 +181,7 @@ public partial class GameController : MonoBehaviour
 			case gameState.pauseMenu: showDialog(go_pause, uibt_pause); break;
 			case gameState.missionReport: showDialog(go_missionReport, uibt_missionReport); break;
 			case gameState.gameOver: showDialog(go_gameOver, uibt_gameOver); break;
-			case gameState.options: showDialog(go_options, uibt_options); break;
+			case gameState.options: showDialog(go_options, uibt_options); showOptions(); break;
 			case gameState.stats: showDialog(go_stats, uibt_stats); showStats(); break;
 			case gameState.missions: showDialog(go_missions, uibt_missions); break;
 			case gameState.store: showDialog(go_store, uibt_store); showStoreCoins(); break;

@@ -48,6 +48,8 @@ public static partial class SceneBuilder
 		GameObject options = menu("Options", "Options", "optionsTweeningFinish", out gameController.uibt_options);
 		gameController.go_options = options;
 		gameController.uiDragCam_options = dragCamera(options);
+		gameController.uiSlider_soundVolume = slider("SoundVolumeSlider", options, "Sound volume", "onSoundVolumeSlider");
+		gameController.uiSlider_sensitivity = slider("SensitivitySlider", options, "Sensitivity", "onSensitivitySlider");
 		
 		GameObject stats = menu("Stats", "Stats", "statsTweeningFinish", out gameController.uibt_stats);
 		gameController.go_stats = stats;
@@ -107,6 +109,20 @@ public static partial class SceneBuilder
 		button(name + "Back", go, GuiEvents.GuiEventType.ToPreviousState);
 		_hidden.Add(go);
 		return go;
+	}
+	
+	/// <summary>
+	/// An options slider with its title; it tells the GameController what it is moved to.
+	/// </summary>
+	static UISlider slider(string name, GameObject parent, string title, string functionName)
+	{
+		GameObject go = obj(name, parent);
+		go.AddComponent<BoxCollider>();
+		UISlider s = go.AddComponent<UISlider>();
+		s.eventReceiver = gameController.gameObject;
+		s.functionName = functionName;
+		label(name + "Label", go, title);
+		return s;
 	}
 	
 	/// <summary>

@@ -2,11 +2,13 @@
 // runs frames and reads typed commands, one a line. Every command runs at least one frame after it.
 //   tap NAME       NGUI click: OnClick to the active object NAME (NAME#2 for the second of that name)
 //   press NAME     OnPress(true), then OnPress(false)
+//   slide NAME X   moves the active slider NAME to X (0..1)
 //   key DIR        that arrow key down for one frame (left, right, up, down)
 //   swipe DIR      one touch swipe (up, down, left, right)
 //   tilt X         device tilt -1..1, kept until changed
 //   wait SECONDS   run frames
-//   screen         active labels with their text, GUI labels, objects that take taps or presses
+//   screen         active labels with their text, sliders with their values, GUI labels, objects
+//                  that take taps or presses
 //   quit
 using System;
 using System.Collections.Generic;
@@ -33,6 +35,7 @@ namespace UnityEngine
 					case "": case "#": break;
 					case "tap": Send(output, arg, "OnClick", null, null); break;
 					case "press": Send(output, arg, "OnPress", true, false); break;
+					case "slide": Slide(output, arg); break;
 					case "key": Input.PressKey(Direction(arg, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.DownArrow)); break;
 					case "swipe":
 						Input.Swipe(Direction(arg, new Vector2(-60, 0), new Vector2(60, 0), new Vector2(0, 60), new Vector2(0, -60)));
@@ -86,6 +89,20 @@ namespace UnityEngine
 			if (second != null) go.SendMessage(message, second);
 		}
 
+		/// <summary>The enabled sliders of the running scene's active objects.</summary>
+		static IEnumerable<UISlider> Sliders()
+		{
+			return Engine.FindAll(typeof(UISlider)).Cast<UISlider>().Where(s => s.enabled);
+		}
+
+		static void Slide(TextWriter output, string arg)
+		{
+			string[] parts = arg.Split(' ');
+			UISlider slider = Sliders().FirstOrDefault(s => s.name == parts[0]);
+			if (slider == null) { output.WriteLine("no active slider: " + parts[0]); return; }
+			slider.sliderValue = Number(parts[parts.Length - 1]);
+		}
+
 		static void PrintScreen(TextWriter output)
 		{
 			output.WriteLine("-- screen at " + Time.time.ToString("F1", CultureInfo.InvariantCulture) + " s");
@@ -95,6 +112,8 @@ namespace UnityEngine
 				foreach (UILabel label in go.GetComponents<UILabel>())
 					if (label.enabled && !string.IsNullOrEmpty(label.text)) output.WriteLine("label " + go.name + ": " + label.text);
 			}
+			foreach (UISlider slider in Sliders())
+				output.WriteLine("slider " + slider.name + ": " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
 			foreach (string text in GUI.labels) output.WriteLine("gui: " + text);
 			output.WriteLine("tap: " + string.Join(", ", Receivers("OnClick").Select(p => p.Key)));
 			output.WriteLine("press: " + string.Join(", ", Receivers("OnPress").Select(p => p.Key)));

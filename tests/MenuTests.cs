@@ -133,6 +133,23 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void SoundSliderAtZeroSilencesCoinsPowerupsAndMissionsAndIsReadBackAfterARestart()
+	{
+		Game.FreshPrefs();
+		StartGame();
+		Game.Type("tap OptionsButton\nwait 0.5\nslide SoundVolumeSlider 0\ntap OptionsBack\nwait 0.5");
+		Assert.Equal(0f, Game.Find<CoinsController>().audio.volume);
+		PowerupController[] powerups = Object.FindObjectsOfType(typeof(PowerupController)).Cast<PowerupController>().ToArray();
+		Assert.NotEmpty(powerups);
+		Assert.All(powerups, p => Assert.Equal(0f, p.audio.volume));
+		Assert.Equal(0f, game.missionsController.audio.volume);
+
+		Game.Start(keepPrefs: true);
+		Assert.Contains("slider SoundVolumeSlider: 0.00", Game.Type("tap OptionsButton\nwait 0.5\nscreen"));
+		Assert.Equal(0f, Game.Find<CoinsController>().audio.volume);
+	}
+
+	[Fact]
 	public void PacksFailUnpaidAndAddTheirPointsWhenPaid()
 	{
 		Game.FreshPrefs();

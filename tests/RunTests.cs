@@ -159,6 +159,17 @@ public class RunTests
 	}
 
 	[Fact]
+	public void LowerSensitivityLeansTheRunnerLessForTheSameTiltInTheNextRun()
+	{
+		StartRun();
+		Game.Type("tilt 1\nwait 0.5");
+		Assert.Equal(runner.leanDistance, runner.transform.position.x, 3);
+		Game.Type("tap PauseButton\nwait 0.5\ntap OptionsButton\nwait 0.5\nslide SensitivitySlider 0.5\ntap OptionsBack\nwait 0.5\ntap MainMenuButton\nwait 0.5\ntap StartButton\nwait 0.5");
+		Assert.Equal(0.5f, PlayerData.settingsSensitivity);
+		Assert.Equal(runner.leanDistance * 0.5f, runner.transform.position.x, 3);
+	}
+
+	[Fact]
 	public void LeaningAwayFromAHalfTileAvoidsItAndCoinsOnTheRunnersCellAreCollected()
 	{
 		StartRun();

@@ -1,6 +1,6 @@
 // Stand-in for the NGUI toolkit's widgets and cameras: UIWidget, UILabel, UISprite,
-// UISlicedSprite, UITexture, UIFont, UIGrid, UICamera, UIDraggableCamera, UIDragCamera.
-// Nothing is drawn; the host's screen command prints the active labels.
+// UISlicedSprite, UITexture, UIFont, UIGrid, UISlider, UICamera, UIDraggableCamera, UIDragCamera.
+// Nothing is drawn; the host's screen command prints the active labels and sliders.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -58,6 +58,26 @@ public class UIGrid : MonoBehaviour
 			int col = maxPerLine > 0 ? i % maxPerLine : i, row = maxPerLine > 0 ? i / maxPerLine : 0;
 			child.localPosition = new Vector3(col * cellWidth, -row * cellHeight, child.localPosition.z);
 			i++;
+		}
+	}
+}
+
+/// <summary>A slider from 0 to 1; a change of its value sends functionName with the value to eventReceiver.</summary>
+public class UISlider : MonoBehaviour
+{
+	public GameObject eventReceiver;
+	public string functionName = "OnSliderChange";
+	float _value = 1f;
+
+	public float sliderValue
+	{
+		get { return _value; }
+		set
+		{
+			float v = Mathf.Clamp01(value);
+			if (v == _value) return;
+			_value = v;
+			if (eventReceiver != null && !string.IsNullOrEmpty(functionName)) eventReceiver.SendMessage(functionName, v);
 		}
 	}
 }
