@@ -16,8 +16,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public Method method = Method.Linear;
 	public float duration = 0.5f;
-	public GameObject eventReceiver;
-	public string callWhenFinished;
 
 	float _factor;
 	bool _forward = true;
@@ -43,7 +41,6 @@ public abstract class UITweener : MonoBehaviour
 		Sample(_factor);
 		if (_factor != (_forward ? 1f : 0f)) return;
 		enabled = false;
-		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this);
 		if (owner != null) owner.TweenFinished();
 	}
 
@@ -81,7 +78,6 @@ public class UIButtonTween : MonoBehaviour
 {
 	public GameObject tweenTarget;
 	public AnimationOrTween.Direction playDirection = AnimationOrTween.Direction.Forward;
-	public bool includeChildren;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 
@@ -96,19 +92,12 @@ public class UIButtonTween : MonoBehaviour
 	{
 		GameObject target = tweenTarget == null ? gameObject : tweenTarget;
 		_playing.Clear();
-		foreach (UITweener tw in Tweeners(target, includeChildren))
+		foreach (UITweener tw in target.GetComponents<UITweener>())
 		{
 			tw.owner = this;
 			tw.Play(forward == (playDirection == AnimationOrTween.Direction.Forward));
 			_playing.Add(tw);
 		}
-	}
-
-	static List<UITweener> Tweeners(GameObject go, bool children)
-	{
-		List<UITweener> list = new List<UITweener>(go.GetComponents<UITweener>());
-		if (children) foreach (Transform t in go.transform) list.AddRange(Tweeners(t.gameObject, true));
-		return list;
 	}
 
 	internal void TweenFinished()

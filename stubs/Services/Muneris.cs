@@ -38,7 +38,6 @@ public static class Muneris
 	public static readonly List<Message> queuedMessages = new List<Message>();
 	public static readonly List<Message> queuedOffers = new List<Message>();
 	public static readonly List<Alert> alerts = new List<Alert>();
-	public static readonly List<string> purchaseRequests = new List<string>();
 
 	public static void DisplayAlert(string title, string message, AlertListener listener, string button)
 	{
@@ -58,7 +57,6 @@ public static class Muneris
 
 	public static void RequestPurchase(string productId)
 	{
-		purchaseRequests.Add(productId);
 		GameObject receiver = GameObject.Find("PurchaseController");
 		if (receiver != null) receiver.SendMessage(paidForTest ? "onPurchaseSucceeded" : "onPurchaseFailed", productId);
 	}

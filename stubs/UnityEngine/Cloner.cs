@@ -1,9 +1,8 @@
 // Stand-in for the Unity engine's Instantiate: copies a GameObject tree with its components;
-// references that point inside the copied tree (fields, arrays, lists, serializable classes) are
-// pointed at the copies. Game scripts' public and [SerializeField] fields are copied, as Unity
-// serializes them; the engine's own components are copied whole.
+// references that point inside the copied tree (fields, arrays) are pointed at the copies. Game
+// scripts' public and [SerializeField] fields are copied, as Unity serializes them; the engine's
+// own components are copied whole.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -71,25 +70,6 @@ namespace UnityEngine
 			{
 				Array a = (Array)v, b = Array.CreateInstance(type.GetElementType(), a.Length);
 				for (int i = 0; i < a.Length; i++) b.SetValue(Map(a.GetValue(i), map), i);
-				return b;
-			}
-			if (v is IList && type.IsGenericType)
-			{
-				IList b = (IList)Activator.CreateInstance(type);
-				foreach (object o in (IList)v) b.Add(Map(o, map));
-				return b;
-			}
-			if (v is IDictionary && type.IsGenericType)
-			{
-				IDictionary b = (IDictionary)Activator.CreateInstance(type);
-				foreach (DictionaryEntry e in (IDictionary)v) b[e.Key] = Map(e.Value, map);
-				return b;
-			}
-			if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false))
-			{
-				object b = Activator.CreateInstance(type);
-				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-					f.SetValue(b, Map(f.GetValue(v), map));
 				return b;
 			}
 			return v;

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's built-in components and assets: Renderer, Material, Texture,
 // Texture2D, Camera, AudioSource, AudioClip, Animation, AnimationState, AnimationClip,
 // ParticleSystem, BoxCollider. Nothing is drawn or heard; their state is kept for the game to
-// read back, and animations and sounds play for their length.
+// read back, and animations play for their length.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -63,7 +63,6 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length = 1f;
 		public AudioClip() { }
 		public AudioClip(string name) { this.name = name; }
 	}
@@ -73,11 +72,8 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public AudioClip clip;
-		float _endTime = -1f;
-		public int playCount;
-		public bool isPlaying { get { return Time.time < _endTime; } }
-		public void Play() { if (clip == null) return; playCount++; _endTime = Time.time + clip.length / Mathf.Max(pitch, 0.01f); }
-		public void Stop() { _endTime = -1f; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
@@ -142,7 +138,6 @@ namespace UnityEngine
 			if (_playing == null || Time.time >= _endTime && _queue.Count == 0) Start(name, Time.time);
 			else _queue.Enqueue(name);
 		}
-		public bool IsPlaying(string name) { return playing == name && Time.time < _endTime; }
 		public void Stop() { _playing = null; _queue.Clear(); }
 	}
 

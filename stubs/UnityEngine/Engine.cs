@@ -2,7 +2,6 @@
 // through reflection (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy),
 // Invoke timers, coroutines and end-of-frame destruction. One frame lasts 1/30 s.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -176,8 +175,7 @@ namespace UnityEngine
 			}
 
 			foreach (Coroutine co in coroutines.ToArray())
-				if (!co.done && !co.atEndOfFrame && co.resumeFrame <= Time.frameCount && co.resumeTime <= Time.time + 1e-4f
-					&& (co.waitFor == null || co.waitFor.done))
+				if (!co.done && !co.atEndOfFrame && co.resumeFrame <= Time.frameCount && co.resumeTime <= Time.time + 1e-4f)
 					Resume(co);
 
 			Each(Running(), "LateUpdate");
@@ -232,10 +230,7 @@ namespace UnityEngine
 			if (m == null) return null;
 			try
 			{
-				object result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value });
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (result is IEnumerator && mb != null && (name == "Start" || name == "Awake")) mb.StartCoroutine((IEnumerator)result);
-				return result;
+				return m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value });
 			}
 			catch (Exception e) { Engine.Report(c, e); return null; }
 		}

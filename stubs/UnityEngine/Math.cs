@@ -85,21 +85,6 @@ namespace UnityEngine
 		{
 			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 		}
-		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
-
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				Vector3 f = this * Vector3.forward, u = this * Vector3.up;
-				float ex = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1)) * Mathf.Rad2Deg;
-				float ey = (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg;
-				Quaternion noRoll = Euler(ex, ey, 0);
-				Vector3 u0 = noRoll * Vector3.up, r0 = noRoll * Vector3.right;
-				float ez = (float)Math.Atan2(-Vector3.Dot(u, r0), Vector3.Dot(u, u0)) * Mathf.Rad2Deg;
-				return new Vector3(Mathf.Repeat(ex, 360), Mathf.Repeat(ey, 360), Mathf.Repeat(ez, 360));
-			}
-		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
@@ -222,23 +207,15 @@ namespace UnityEngine
 	{
 		public const float Deg2Rad = (float)(Math.PI / 180.0);
 		public const float Rad2Deg = (float)(180.0 / Math.PI);
-		public const float PI = (float)Math.PI;
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
-		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 	}
 
 	/// <summary>Seeded from the UNITY_SEED environment variable when it is set, so a run repeats.</summary>
@@ -254,7 +231,6 @@ namespace UnityEngine
 		}
 
 		public static int seed { set { _rng = new System.Random(value); } }
-		public static float value { get { return (float)_rng.NextDouble(); } }
 		/// <summary>Both ends inclusive, as Unity's float overload.</summary>
 		public static float Range(float min, float max) { return min + (float)_rng.NextDouble() * (max - min); }
 		/// <summary>Upper end exclusive; returns min when max &lt;= min.</summary>

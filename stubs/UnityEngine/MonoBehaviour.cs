@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's MonoBehaviour: Invoke timers and coroutines, run by Engine's
-// frame loop (yield null, WaitForSeconds, WaitForEndOfFrame, nested IEnumerators, Coroutine).
+// frame loop (yield null, WaitForSeconds, WaitForEndOfFrame, nested IEnumerators).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -24,7 +24,6 @@ namespace UnityEngine
 		internal bool atEndOfFrame;
 		internal float resumeTime;
 		internal int resumeFrame;
-		internal Coroutine waitFor;
 
 		/// <summary>Runs until the next wait; false once the coroutine has ended.</summary>
 		internal void Step()
@@ -41,7 +40,6 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator) { stack.Push((IEnumerator)y); continue; }
 				atEndOfFrame = y is WaitForEndOfFrame;
-				waitFor = y as Coroutine;
 				resumeTime = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds : 0;
 				resumeFrame = Time.frameCount + 1;
 				return;
@@ -74,12 +72,6 @@ namespace UnityEngine
 				if (co.owner == this && co.methodName == methodName) co.done = true;
 		}
 
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine co in Engine.coroutines)
-				if (co.owner == this) co.done = true;
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			Engine.invokes.Add(new Engine.Invocation { owner = this, methodName = methodName, time = Time.time + time });
@@ -88,16 +80,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName)
 		{
 			Engine.invokes.RemoveAll(i => i.owner == this && i.methodName == methodName);
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.invokes.RemoveAll(i => i.owner == this);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Engine.invokes.Exists(i => i.owner == this && i.methodName == methodName);
 		}
 	}
 }

@@ -9,13 +9,10 @@ namespace UnityEngine
 {
 	public enum KeyCode { None, LeftArrow, RightArrow, UpArrow, DownArrow }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch
 	{
 		public Vector2 deltaPosition;
 		public float deltaTime;
-		public TouchPhase phase;
 	}
 
 	public static class Input
@@ -31,7 +28,7 @@ namespace UnityEngine
 		/// <summary>The host presses a key for one frame.</summary>
 		public static void PressKey(KeyCode key) { _down.Add(key); }
 		/// <summary>The host moves one finger for one frame.</summary>
-		public static void Swipe(Vector2 delta) { _touches = new[] { new Touch { deltaPosition = delta, deltaTime = Time.deltaTime, phase = TouchPhase.Moved } }; }
+		public static void Swipe(Vector2 delta) { _touches = new[] { new Touch { deltaPosition = delta, deltaTime = Time.deltaTime } }; }
 		internal static void EndFrame() { _down.Clear(); _touches = new Touch[0]; }
 		internal static void Clear() { EndFrame(); acceleration = Vector3.zero; }
 	}
@@ -68,7 +65,6 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static string GetString(string key) { string v; return values.TryGetValue(key, out v) ? v : string.Empty; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static void DeleteAll() { values.Clear(); }
 
 		public static void Save()
 		{

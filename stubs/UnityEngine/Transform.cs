@@ -16,8 +16,6 @@ namespace UnityEngine
 
 		internal List<Transform> Children() { return new List<Transform>(_children); }
 		public IEnumerator GetEnumerator() { return Children().GetEnumerator(); }
-		public int childCount { get { return _children.Count; } }
-		public Transform GetChild(int i) { return _children[i]; }
 
 		public Transform parent
 		{
@@ -48,10 +46,8 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -59,7 +55,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale, l = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x != 0 ? l.x / s.x : 0, s.y != 0 ? l.y / s.y : 0, s.z != 0 ? l.z / s.z : 0);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public void Translate(Vector3 v) { Translate(v, Space.Self); }
 		public void Translate(Vector3 v, Space space) { position = position + (space == Space.Self ? rotation * v : v); }
@@ -76,7 +71,6 @@ namespace UnityEngine
 		{
 			rotation = Quaternion.AngleAxis(angleRadians * Mathf.Rad2Deg, axis) * rotation;
 		}
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 
 		public Transform FindChild(string name)
 		{
