@@ -55,7 +55,7 @@ public class MultipleChoiceController : MonoBehaviour
 	public bool isAnswerCorrect(string questionID, string answerID)
 	{
 		int i = questions.FindIndex(q => q.ID == questionID);
-		return i >= 0 && answerIDs[i] == answerID;
+		return answerIDs[i] == answerID;
 	}
 	
 	/// <summary>

@@ -489,22 +489,22 @@ public class PlayerController : MonoBehaviour
 	#region GEAR AND ANIMATIONS
 	public void enableHelmet(bool b)
 	{
-		if(go_helmet != null) go_helmet.SetActiveRecursively(b);
+		go_helmet.SetActiveRecursively(b);
 	}
 	
 	public void enableBoots(bool b)
 	{
-		if(go_boots != null) go_boots.SetActiveRecursively(b);
+		go_boots.SetActiveRecursively(b);
 	}
 	
 	public void enableShield(bool b)
 	{
-		if(go_shield != null) go_shield.SetActiveRecursively(b);
+		go_shield.SetActiveRecursively(b);
 	}
 	
 	public void enableWings(bool b)
 	{
-		if(go_wings != null) go_wings.SetActiveRecursively(b);
+		go_wings.SetActiveRecursively(b);
 	}
 	
 	/// <summary>
@@ -519,24 +519,18 @@ public class PlayerController : MonoBehaviour
 	
 	public void playRandomAnimation(List<AnimationClip> clips)
 	{
-		if(clips == null || clips.Count == 0 || animation == null) return;
 		animation.Play(clips[Random.Range(0, clips.Count)].name);
 	}
 	
 	public void playRandomAnimationQueued(List<AnimationClip> clips)
 	{
-		if(clips == null || clips.Count == 0 || animation == null) return;
 		animation.PlayQueued(clips[Random.Range(0, clips.Count)].name);
 	}
 	
 	void configureAnimations()
 	{
-		if(animation == null) return;
 		foreach(List<AnimationClip> clips in new List<AnimationClip>[] { clipsRun, clipsIdle })
-		{
-			if(clips == null) continue;
 			foreach(AnimationClip clip in clips) animation[clip.name].wrapMode = WrapMode.Loop;
-		}
 	}
 	#endregion
 }

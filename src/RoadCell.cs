@@ -76,7 +76,7 @@ public class RoadCell
 	public static float cellLength {
 		get {
 			if(_globalSettings == null) _globalSettings = (GlobalSettings)Object.FindObjectOfType(typeof(GlobalSettings));
-			return _globalSettings != null ? _globalSettings.roadDistancePerCell : 10f;
+			return _globalSettings.roadDistancePerCell;
 		}
 	}
 	
