@@ -77,9 +77,8 @@ namespace UnityEngine
 	/// <summary>Writes to the console's error stream, so that the host's answers stay apart.</summary>
 	public static class Debug
 	{
-		public static bool quiet = Environment.GetEnvironmentVariable("UNITY_QUIET") == "1";
-		public static void Log(object message) { if (!quiet) Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { if (!quiet) Console.Error.WriteLine("Warning: " + message); }
+		public static void Log(object message) { Console.Error.WriteLine(message); }
+		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 	}
 
