@@ -76,6 +76,7 @@ public partial class GameController
 		if(currentGameState != gameState.askForContinue) return;
 		MultipleChoiceController.GetInstance().stopCountDown();
 		setState(gameState.playing);
+		endMap();
 		playerController.resume();
 		chaser.reset();
 		playerController.powerupEvent(PowerupsController.PowerupType.ShortInvisible);
@@ -113,6 +114,7 @@ public partial class GameController
 	
 	void onThemeChangeCompleted(RoadTheme theme)
 	{
+		showThemeLook(theme);
 		go_map.SetActiveRecursively(true);
 		uiLabel_map.text = string.Empty;
 		changeThemeViewController.updateMap(theme.themeIndex);
@@ -134,6 +136,29 @@ public partial class GameController
 	{
 		changeThemeViewController.resetMap();
 		go_map.SetActiveRecursively(false);
+	}
+	
+	/// <summary>
+	/// The map's tween callbacks act only while playing, so a map shown or hidden during a pause
+	/// or a question would stay: it goes once play goes on, and with the run when it is left.
+	/// </summary>
+	void endMap()
+	{
+		if(!go_map.active) return;
+		CancelInvoke("hideMap");
+		isShowingMap = false;
+		disableMapAnimation();
+	}
+	
+	/// <summary>
+	/// The current theme's look: the camera's background takes its colour, and only its camera
+	/// particles are on.
+	/// </summary>
+	void showThemeLook(RoadTheme current)
+	{
+		cameraController.camera.backgroundColor = current.backGroundColor;
+		foreach(RoadTheme theme in road.roadThemes)
+			theme.particlesOnCam.SetActiveRecursively(theme == current);
 	}
 	#endregion
 	

@@ -36,6 +36,7 @@ public partial class GameController
 	/// </summary>
 	void openDialog(gameState state)
 	{
+		if(currentGameState == state) return;
 		_openedFrom[(int)state] = currentGameState;
 		setState(state);
 		showStateDialog(state);

@@ -39,6 +39,7 @@ public partial class GameController
 	
 	void openCharacterStore()
 	{
+		if(currentGameState == gameState.characterStore) return;
 		_characterStoreOpenedFrom = currentGameState;
 		_cameraModeBeforeStore = cameraController.camMode;
 		_cameraTargetBeforeStore = cameraController.targetTransform;

@@ -201,6 +201,24 @@ public partial class GameController : MonoBehaviour
 		showStateDialog(currentGameState);
 	}
 	
+	/// <summary>
+	/// The menu dialog of the state, which its Back closes.
+	/// </summary>
+	GameObject menuDialog(gameState state)
+	{
+		switch(state)
+		{
+			case gameState.options: return go_options;
+			case gameState.stats: return go_stats;
+			case gameState.missions: return go_missions;
+			case gameState.store: return go_store;
+			case gameState.IAP: return go_IAP;
+			case gameState.dailyBonus: return go_dailyBonus;
+			case gameState.facebookList: return go_facebookList;
+			default: return null;
+		}
+	}
+	
 	static void showDialog(GameObject dialog, UIButtonTween tween)
 	{
 		dialog.SetActiveRecursively(true);
@@ -220,8 +238,10 @@ public partial class GameController : MonoBehaviour
 				if(currentGameState == gameState.titleScreen) startGame();
 				break;
 			case GuiEvents.GuiEventType.Restart:
-			case GuiEvents.GuiEventType.CharStoreToStart:
 				startGame();
+				break;
+			case GuiEvents.GuiEventType.CharStoreToStart:
+				if(currentGameState == gameState.characterStore) startGame();
 				break;
 			case GuiEvents.GuiEventType.Pause:
 				if(currentGameState != gameState.playing) break;
@@ -231,6 +251,7 @@ public partial class GameController : MonoBehaviour
 			case GuiEvents.GuiEventType.Resume:
 				if(currentGameState != gameState.pauseMenu) break;
 				setState(gameState.playing);
+				endMap();
 				break;
 			case GuiEvents.GuiEventType.MainMenu:
 			case GuiEvents.GuiEventType.BackMenuFromGameOver:
@@ -246,7 +267,9 @@ public partial class GameController : MonoBehaviour
 				toGameOver();
 				break;
 			case GuiEvents.GuiEventType.ToPreviousState:
-				toPreviousState();
+				// A Back acts only while its dialog is the current state's: tapped again while the
+				// dialog hides, it does nothing.
+				if(UICamera.hoveredObject.transform.parent.gameObject == menuDialog(currentGameState)) toPreviousState();
 				break;
 			case GuiEvents.GuiEventType.Options:
 				openDialog(gameState.options);
@@ -284,7 +307,7 @@ public partial class GameController : MonoBehaviour
 				openCharacterStore();
 				break;
 			case GuiEvents.GuiEventType.BackMenuFromCharacterStore:
-				closeCharacterStore();
+				if(currentGameState == gameState.characterStore) closeCharacterStore();
 				break;
 		}
 	}
@@ -294,6 +317,7 @@ public partial class GameController : MonoBehaviour
 	void toTitle()
 	{
 		CancelInvoke("toAskForContinue");
+		endMap();
 		setState(gameState.titleScreen);
 		go_HUD.SetActiveRecursively(false);
 		showDialog(go_titleScreen, uibt_titleScreen);
@@ -321,7 +345,10 @@ public partial class GameController : MonoBehaviour
 		missionsController.accomplishedThisRun.Clear();
 		
 		powerups.reset();
+		// The road's tutorial runs until its last hint has been shown.
+		road.tutorialEnabled = RoadTutorialController.LatestTutorialTriggered < RoadTutorialController.LastTutorialIndex;
 		road.reset();
+		showThemeLook(road.roadThemes[road.roadThemesIndex]);
 		roadInitialised = true;
 		playerController.reset();
 		chaser.reset();
@@ -371,6 +398,7 @@ public partial class GameController : MonoBehaviour
 	{
 		if(currentGameState == gameState.missionReport || currentGameState == gameState.gameOver) return;
 		finishRun();
+		endMap();
 		setState(gameState.missionReport);
 		go_HUD.SetActiveRecursively(false);
 		

@@ -16,13 +16,12 @@ public static partial class SceneBuilder
 		GameObject roadObject = obj("Road", null);
 		RoadController road = roadObject.AddComponent<RoadController>();
 		road.gameController = gameController;
-		road.tutorialEnabled = true;
 		road.numCellsPassedToAddCellType = 8;
 		road.tileTunnelInterior = tile("Tile_TunnelInterior", null);
 		road.roadThemes = new List<RoadTheme>();
-		road.roadThemes.Add(theme("Meadow", 0, road));
-		road.roadThemes.Add(theme("Desert", 1, road));
-		road.roadThemes.Add(theme("Glacier", 2, road));
+		road.roadThemes.Add(theme("Meadow", 0, road, new Color(0.55f, 0.8f, 1f)));
+		road.roadThemes.Add(theme("Desert", 1, road, new Color(1f, 0.85f, 0.6f)));
+		road.roadThemes.Add(theme("Glacier", 2, road, new Color(0.85f, 0.95f, 1f)));
 		road.roadThemesIndex = 0;
 		gameController.road = road;
 		floor.renderer.sharedMaterial = road.roadThemes[0].floorMaterial;
@@ -32,14 +31,14 @@ public static partial class SceneBuilder
 		gameController.powerups = powerupsController();
 	}
 	
-	static RoadTheme theme(string name, int index, RoadController road)
+	static RoadTheme theme(string name, int index, RoadController road, Color background)
 	{
 		RoadTheme t = obj("Theme_" + name, road.gameObject).AddComponent<RoadTheme>();
 		t.themeName = name;
 		t.themeIndex = index;
 		t.roadController = road;
 		t.floorMaterial = material("Floor_" + name);
-		t.backGroundColor = Color.white;
+		t.backGroundColor = background;
 		t.tile_opening = tile(name + "_Opening", null);
 		t.tileSwitch = tile(name + "_Switch", gap);
 		t.tileTunnel = tile(name + "_Tunnel", null);

@@ -43,6 +43,11 @@ public static partial class SceneBuilder
 		cam.followDistanceX_CHAR_STORE = 0f; cam.followDistanceY_CHAR_STORE = 1f; cam.followDistanceZ_CHAR_STORE = 4f;
 		cam.followDistanceX_CHAR_STORE_UPGRADE = 1f; cam.followDistanceY_CHAR_STORE_UPGRADE = 1f; cam.followDistanceZ_CHAR_STORE_UPGRADE = 2.5f;
 		cam.lookAhead = 5f;
+		foreach(RoadTheme theme in gameController.road.roadThemes) {
+			theme.particlesOnCam = obj(theme.themeName + "Particles", cameraObject);
+			theme.particlesOnCam.AddComponent<ParticleSystem>();
+			_hidden.Add(theme.particlesOnCam);
+		}
 		gameController.cameraController = cam;
 		GameObject titleTarget = obj("TitleCameraTarget", null);
 		titleTarget.transform.position = new Vector3(0f, PlayerController.runHeight, 0f);

@@ -47,11 +47,9 @@ public static partial class SceneBuilder
 		shop.uis_lockCharacter = obj("LockIcon", ui).AddComponent<UISlicedSprite>();
 		shop.nextBtn = shopButton("NextButton", ui, shop, CharacterShopBtn.CharacterShopBtnType.Next, out shop.nextBtnColl);
 		shop.previousBtn = shopButton("PreviousButton", ui, shop, CharacterShopBtn.CharacterShopBtnType.Previous, out shop.previousBtnColl);
-		BoxCollider backCollider;
-		// Back closes the store itself; its GuiEvents takes the game back to where the store was opened.
-		shopButton("StoreBackButton", ui, shop, CharacterShopBtn.CharacterShopBtnType.Back, out backCollider);
-		GuiEvents backEvents = backCollider.gameObject.AddComponent<GuiEvents>();
-		backEvents.guiEventType = GuiEvents.GuiEventType.BackMenuFromCharacterStore;
+		// Back takes the game back to where the store was opened, which closes the store; a
+		// CharacterShopBtn's Back would close it under the not-enough-coins pop-up too.
+		button("StoreBackButton", ui, GuiEvents.GuiEventType.BackMenuFromCharacterStore);
 		
 		GameObject buy = obj("BuyButton", ui);
 		buy.AddComponent<BoxCollider>();

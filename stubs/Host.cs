@@ -85,6 +85,7 @@ namespace UnityEngine
 		{
 			GameObject go = Receivers(message).FirstOrDefault(p => p.Key == name).Value;
 			if (go == null) { output.WriteLine("no active object takes " + message + ": " + name); return; }
+			UICamera.hoveredObject = go;
 			go.SendMessage(message, first);
 			if (second != null) go.SendMessage(message, second);
 		}

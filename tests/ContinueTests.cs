@@ -145,6 +145,20 @@ public class ContinueTests
 		Assert.Equal(GameController.gameState.playing, gc.currentGameState);
 	}
 
+	[Fact]
+	public void MapShownWhenPausedGoesOnceThePlayGoesOn()
+	{
+		StartRun();
+		gc.globalSettings.numCellsToSwitchTheme = 15;
+		Game.Type("tilt 0.6");
+		WaitUntil(() => gc.isShowingMap, 30f);
+		Game.Type("tap PauseButton\nwait 3");
+		Assert.True(gc.go_map.active);
+		Game.Type("tap ResumeButton");
+		Assert.False(gc.go_map.active);
+		Assert.False(gc.isShowingMap);
+	}
+
 	/// <summary>Walks the road cell by cell as the runner does, taking the first side of each T-junction.</summary>
 	void Walk(int cells, Action<RoadCell> onCell)
 	{
@@ -192,7 +206,11 @@ public class ContinueTests
 		gc = SceneBuilder.gameController;
 		runner = gc.playerController;
 		Game.Type("tap StartButton\nwait 0.5");
-		Walk(250, cell => Assert.False(gc.uiLabel_tutorial.enabled));
+		Walk(250, cell =>
+		{
+			Assert.False(gc.uiLabel_tutorial.enabled);
+			Assert.Null(cell.cellMessage);
+		});
 	}
 
 	[Fact]

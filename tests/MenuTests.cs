@@ -86,6 +86,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ADoubleTapOpensADialogOnceAndItsBackClosesItOnce()
+	{
+		Game.FreshPrefs();
+		StartGame();
+		Game.Type("tap OptionsButton\ntap OptionsButton\nwait 0.5\ntap OptionsBack\ntap OptionsBack\nwait 0.5");
+		Assert.Equal(State.titleScreen, game.currentGameState);
+		Assert.False(game.go_options.active);
+
+		Game.Type("tap StartButton\nwait 1\ntap PauseButton\nwait 0.5\ntap OptionsButton\nwait 0.5\ntap OptionsBack\ntap OptionsBack\nwait 0.5\ntap ResumeButton");
+		Assert.Equal(State.playing, game.currentGameState);
+		Assert.False(game.go_titleScreen.active);
+	}
+
+	[Fact]
 	public void StoreSellsPowerupLevelsUpToFiveThenThePopUpOpensOverItAndLeadsBack()
 	{
 		Game.FreshPrefs();

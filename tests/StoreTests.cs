@@ -52,6 +52,26 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void GoAndBackDoNothingUnderTheNotEnoughCoinsPopUp()
+	{
+		Game.FreshPrefs();
+		Game.Start();
+		game = Game.Find<GameController>();
+		Game.Type("tap StartButton\nwait 0.5");
+		game.toMissionReport();
+		Game.Type("wait 0.5\ntap MissionReportOK\nwait 0.5\ntap CharacterStoreButton\nwait 0.5\ntap NextButton\ntap BuyButton\nwait 0.5");
+		Assert.Equal(GameController.gameState.notEnoughCoins, game.currentGameState);
+
+		Game.Type("tap StoreBackButton\ntap GoButton\nwait 1.5");
+		Assert.Equal(GameController.gameState.notEnoughCoins, game.currentGameState);
+		Game.Type("tap NotEnoughCoinsClose\nwait 0.5");
+		Assert.Equal(GameController.gameState.characterStore, game.currentGameState);
+		Assert.Contains("label PageLabel: 2/6", Game.Type("screen"));
+		Game.Type("tap StoreBackButton\nwait 1.2");
+		Assert.Equal(GameController.gameState.gameOver, game.currentGameState);
+	}
+
+	[Fact]
 	public void UpgradeSpendsCoinsAndUnequippingHidesTheGear()
 	{
 		OpenStore(700);

@@ -82,7 +82,11 @@ public class UISlider : MonoBehaviour
 	}
 }
 
-public class UICamera : Behaviour { }
+public class UICamera : Behaviour
+{
+	/// <summary>The object that the touch is on while its events are sent: the host sets it for each tap and press.</summary>
+	public static GameObject hoveredObject;
+}
 
 /// <summary>A camera that the player drags to scroll a list; dragging works while it is enabled.</summary>
 public class UIDraggableCamera : MonoBehaviour { }

@@ -1,6 +1,7 @@
 // Stand-in for the Google Play Games plug-in, which can't be had here: signed out until something
-// signs in; it records the achievements, scores and leaderboards it is told of, and prints the
-// leaderboard it shows.
+// signs in; it records the achievements and scores it is told of, and prints what Google Play
+// would show: an achievement's completion notice when asked for, and the leaderboard with the
+// player's submitted score.
 using System.Collections.Generic;
 
 public static class PlayGameServices
@@ -8,7 +9,6 @@ public static class PlayGameServices
 	static bool _signedIn = false;
 	public static readonly List<string> unlockedAchievements = new List<string>();
 	public static readonly List<string> submittedScores = new List<string>();
-	public static readonly List<string> shownLeaderboards = new List<string>();
 
 	public static bool isSignedIn() { return _signedIn; }
 
@@ -19,6 +19,7 @@ public static class PlayGameServices
 	public static void unlockAchievement(string achievementId, bool showsCompletionNotification)
 	{
 		unlockedAchievements.Add(achievementId);
+		if (showsCompletionNotification) System.Console.WriteLine("google play: achievement unlocked: " + achievementId);
 	}
 
 	public static void submitScore(string leaderboardId, long score)
@@ -28,7 +29,8 @@ public static class PlayGameServices
 
 	public static void showLeaderboard(string leaderboardId)
 	{
-		shownLeaderboards.Add(leaderboardId);
-		System.Console.WriteLine("google play leaderboard: " + leaderboardId);
+		string score = submittedScores.FindLast(s => s.StartsWith(leaderboardId + "="));
+		System.Console.WriteLine("google play leaderboard " + leaderboardId + ": "
+			+ (score == null ? "no score of yours" : "your score " + score.Substring(leaderboardId.Length + 1)));
 	}
 }

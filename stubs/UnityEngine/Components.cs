@@ -55,6 +55,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public Rect rect = new Rect(0, 0, 1, 1);
+		public Color backgroundColor;
 		public float orthographicSize = 1;
 		public static Camera main { get { return (Camera)Object.FindObjectOfType(typeof(Camera)); } }
 		/// <summary>A plain projection: world x and y, in screen pixels from the centre.</summary>
