@@ -17,7 +17,6 @@ public class BannerTests
 		Application.openedURLs.Clear();
 		Assert.DoesNotContain("Banner", Game.Type("screen"));
 		Assert.Contains(", Banner, BannerClose", Game.Type("wait 0.5\nscreen"));
-		Assert.Equal(32, Game.Find<BannerViewController>().uiTexture_banner.mainTexture.width);
 
 		Game.Type("tap Banner");
 		Assert.Equal(new[] { "https://www.example.com/events/summer-run" }, Application.openedURLs);

@@ -132,15 +132,31 @@ public class ContinueTests
 		StartRun();
 		gc.globalSettings.numCellsToSwitchTheme = 15;
 		RoadController road = gc.road;
+		RoadTheme completed = null;
+		RoadController.OnThemeChangeCompleted += t => completed = t;
 		Game.Type("tilt 0.6");
-		WaitUntil(() => runner.currentCell.isTunnelInterior, 20f);
+		WaitUntil(() => runner.currentCell.type == RoadCell.cellType.I_Tile_Tunnel, 20f);
+		gc.globalSettings.numCellsToSwitchTheme = 1000;
+		WaitUntil(() => runner.currentCell.isTunnelInterior, 10f);
 		Assert.Equal(CameraController.cameraMode.tunnel, gc.cameraController.camMode);
 		WaitUntil(() => gc.isShowingMap, 10f);
+		Assert.Same(road.roadThemes[1], completed);
 		Assert.Equal(1, road.roadThemesIndex);
 		Assert.Contains("label MapLabel: Desert", Game.Type("screen"));
 		WaitUntil(() => !gc.go_map.active, 10f);
 		Assert.False(gc.isShowingMap);
-		WaitUntil(() => runner.currentCell.roadThemesIndex == 1 && runner.currentCell.type == RoadCell.cellType.I_Tile, 20f);
+
+		// The exit is of the new theme, and ten straights of it follow.
+		WaitUntil(() => runner.currentCell.roadThemesIndex == 1 && runner.currentCell.type == RoadCell.cellType.I_Tile_Tunnel, 20f);
+		RoadCell last = runner.currentCell;
+		var after = new System.Collections.Generic.List<string>();
+		WaitUntil(() =>
+		{
+			if (runner.currentCell != last) after.Add((last = runner.currentCell).type + " " + last.roadThemesIndex);
+			return after.Count == 10;
+		}, 20f);
+		Assert.All(after, c => Assert.Equal("I_Tile 1", c));
+		Assert.Equal(RoadController.themeChangeStates.NONE, road.themeChangeState);
 		Assert.Equal(CameraController.cameraMode.game, gc.cameraController.camMode);
 		Assert.Equal(GameController.gameState.playing, gc.currentGameState);
 	}
@@ -162,24 +178,8 @@ public class ContinueTests
 	/// <summary>Walks the road cell by cell as the runner does, taking the first side of each T-junction.</summary>
 	void Walk(int cells, Action<RoadCell> onCell)
 	{
-		RoadController road = gc.road;
 		RoadCell cell = runner.currentCell;
-		for (int i = 0; i < cells; i++)
-		{
-			RoadCell.cellDirection exit = RoadCell.getExitDirection(cell.direction, cell.direction);
-			if (cell.type == RoadCell.cellType.T_Tile)
-			{
-				exit = cell.direction == RoadCell.cellDirection.north_T || cell.direction == RoadCell.cellDirection.south_T ? RoadCell.cellDirection.east : RoadCell.cellDirection.north;
-				road.markBranchVisited(cell, exit);
-			}
-			RoadCell next = exit == RoadCell.cellDirection.north ? cell.neighbourN : exit == RoadCell.cellDirection.south ? cell.neighbourS
-				: exit == RoadCell.cellDirection.east ? cell.neighbourE : cell.neighbourW;
-			cell.visited = true;
-			cell = next;
-			road.releaseCells(cell);
-			for (int j = 0; j < 20 && road.roadCells.Count(c => c.inUse && !c.visited) < 6; j++) road.createRandomCell();
-			onCell(cell);
-		}
+		for (int i = 0; i < cells; i++) onCell(cell = Game.Step(gc.road, cell));
 	}
 
 	[Fact]

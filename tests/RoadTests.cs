@@ -13,46 +13,24 @@ public class RoadTests
 	RoadCell current;
 	readonly List<RoadCell.cellType> walked = new List<RoadCell.cellType>();
 
+	/// <summary>Starts the road on the seed; without RoadController's T-junction mend, seed 5's
+	/// branches loop and marking the one not taken overflows the stack.</summary>
 	void StartRoad()
 	{
-		Game.Start();
+		Game.Start(seed: 5);
 		Game.Type("wait 0.1");
 		road = Game.Find<RoadController>();
 		road.reset();
 		current = road.roadCells[0];
 		current.current = true;
 		walked.Add(current.type);
-		Extend();
+		Game.Extend(road);
 	}
 
-	void Extend()
-	{
-		for (int i = 0; i < 20 && road.roadCells.Count(c => c.inUse && !c.visited) < 6; i++) road.createRandomCell();
-	}
-
-	/// <summary>Moves on to the next cell; at a T-junction it takes the side with the lower heading.</summary>
 	RoadCell Step()
 	{
-		RoadCell.cellDirection exit = RoadCell.getExitDirection(current.direction, current.direction);
-		Vector3 expected = RoadCell.GetRelativeMeshPosition(current);
-		if (current.type == RoadCell.cellType.T_Tile)
-		{
-			Assert.Equal(2, new[] { current.neighbourN, current.neighbourS, current.neighbourE, current.neighbourW }.Count(n => n != null && n.position != current.position - RoadCell.getDirectionVector(current.direction) * RoadCell.cellLength));
-			exit = current.direction == RoadCell.cellDirection.north_T || current.direction == RoadCell.cellDirection.south_T ? RoadCell.cellDirection.east : RoadCell.cellDirection.north;
-			expected = RoadCell.GetRelativeMeshPositionT(current, exit);
-			road.markBranchVisited(current, exit);
-		}
-		RoadCell next = exit == RoadCell.cellDirection.north ? current.neighbourN : exit == RoadCell.cellDirection.south ? current.neighbourS
-			: exit == RoadCell.cellDirection.east ? current.neighbourE : current.neighbourW;
-		Assert.NotNull(next);
-		Assert.Equal(expected, next.position);
-		current.visited = true;
-		current.current = false;
-		next.current = true;
-		current = next;
+		current = Game.Step(road, current);
 		walked.Add(current.type);
-		road.releaseCells(current);
-		Extend();
 		return current;
 	}
 
@@ -125,36 +103,5 @@ public class RoadTests
 		Assert.Equal(inUse.Count(c => c.coinObject != null), coinPools.Sum(p => p.itemsUsed));
 		Assert.Equal(inUse.Count(c => c.bombObject != null), bombPools.Sum(p => p.itemsUsed));
 		Assert.Contains(inUse, c => c.bombObject != null);
-	}
-
-	[Fact]
-	public void ThemeChangeRunsThroughTheTunnelIntoTheNextTheme()
-	{
-		StartRoad();
-		for (int i = 0; i < 20; i++) Step();
-		RoadTheme completed = null;
-		RoadController.OnThemeChangeCompleted += t => completed = t;
-
-		road.themeChangeState = RoadController.themeChangeStates.createTunnelEntrance;
-		while (current.type != RoadCell.cellType.I_Tile_TunnelInterior || !road.hasOnlyTunnelCells()) Step();
-		Assert.Equal(RoadController.themeChangeStates.createTunnelInterior, road.themeChangeState);
-		Assert.Contains(RoadCell.cellType.I_Tile_Tunnel, walked);
-
-		road.switchThemes();
-		Game.Type("wait 0.5");
-		Assert.Same(road.roadThemes[1], completed);
-		Game.Type("wait 2");
-		Assert.Equal(RoadController.themeChangeStates.createTunnelExit, road.themeChangeState);
-
-		while (current.type == RoadCell.cellType.I_Tile_TunnelInterior) Step();
-		Assert.Equal(RoadCell.cellType.I_Tile_Tunnel, current.type);
-		Assert.Equal(1, current.roadThemesIndex);
-		for (int i = 0; i < 10; i++)
-		{
-			RoadCell cell = Step();
-			Assert.Equal(RoadCell.cellType.I_Tile, cell.type);
-			Assert.Equal(1, cell.roadThemesIndex);
-		}
-		Assert.Equal(RoadController.themeChangeStates.NONE, road.themeChangeState);
 	}
 }

@@ -112,6 +112,33 @@ public class RunTests
 		Assert.Equal(PlayerController.playerCollisionResult.none, runner.deathCause);
 	}
 
+	/// <summary>Runs frames until the runner is on the cell, telling whether the chaser took the action meanwhile.</summary>
+	bool ChaserDoesUntil(ChaserController.chaserAction action, RoadCell cell)
+	{
+		bool done = false;
+		for (int i = 0; i < 300 && runner.currentCell != cell; i++)
+		{
+			Engine.Frame();
+			done |= game.chaser.currentAction == action;
+		}
+		return done;
+	}
+
+	[Fact]
+	public void ChaserJumpsTheGapAndSlidesUnderTheObstacleThatTheRunnerClears()
+	{
+		StartRun();
+		List<RoadCell> cells = Lay(RoadCell.cellType.I_Tile_Broken, RoadCell.cellDirection.north, RoadCell.cellType.I_Tile, RoadCell.cellDirection.north,
+			RoadCell.cellType.I_Tile_Duck, RoadCell.cellDirection.north, RoadCell.cellType.I_Tile, RoadCell.cellDirection.north);
+		RunTo(cells[0], 0.1f);
+		Game.Type("swipe up");
+		Assert.True(ChaserDoesUntil(ChaserController.chaserAction.jumping, cells[1]));
+		RunTo(cells[2], 0.2f);
+		Game.Type("key down");
+		Assert.True(ChaserDoesUntil(ChaserController.chaserAction.sliding, cells[3]));
+		Assert.Equal(PlayerController.playerCollisionResult.none, runner.deathCause);
+	}
+
 	[Fact]
 	public void CornerKillsWithoutATurnAndThePadTurnsInButtonMode()
 	{
