@@ -14,12 +14,7 @@ public static partial class SceneBuilder
 		BannerViewController controller = view.AddComponent<BannerViewController>();
 		GameObject banner = obj("EventBanner", view);
 		controller.go_banner = banner;
-		TweenScale scale = banner.AddComponent<TweenScale>();
-		scale.from = new Vector3(0.01f, 0.01f, 0.01f);
-		scale.to = Vector3.one;
-		scale.duration = 0.3f;
-		scale.enabled = false;
-		controller.ts_banner = scale;
+		controller.ts_banner = tweenScale(banner, new Vector3(0.01f, 0.01f, 0.01f), Vector3.one, 0.3f);
 		controller.uiTexture_banner = bannerButton("Banner", banner, controller, BannerBtnType.Banner).AddComponent<UITexture>();
 		controller.uiTexture_banner.material = material("EventBanner");
 		bannerButton("BannerClose", banner, controller, BannerBtnType.Close);
@@ -28,11 +23,9 @@ public static partial class SceneBuilder
 	
 	static GameObject bannerButton(string name, GameObject parent, BannerViewController controller, BannerBtnType type)
 	{
-		GameObject go = obj(name, parent);
-		go.AddComponent<BoxCollider>();
-		BannerBtn btn = go.AddComponent<BannerBtn>();
+		BannerBtn btn = tapTarget<BannerBtn>(name, parent);
 		btn.bannerViewController = controller;
 		btn.bannerBtnType = type;
-		return go;
+		return btn.gameObject;
 	}
 }

@@ -48,10 +48,7 @@ public static partial class SceneBuilder
 		for(int i = 0; i < gameController.road.roadThemes.Count; i++) {
 			UISlicedSprite marker = obj("Marker" + i, map).AddComponent<UISlicedSprite>();
 			marker.transform.localScale = new Vector3(26f, 26f, 26f);
-			TweenScale pulse = marker.gameObject.AddComponent<TweenScale>();
-			pulse.from = new Vector3(26f, 26f, 26f);
-			pulse.to = new Vector3(34f, 34f, 34f);
-			pulse.enabled = false;
+			tweenScale(marker.gameObject, new Vector3(26f, 26f, 26f), new Vector3(34f, 34f, 34f), 0.5f);
 			TweenColor glow = marker.gameObject.AddComponent<TweenColor>();
 			glow.to = Color.yellow;
 			glow.enabled = false;

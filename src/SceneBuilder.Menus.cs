@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.IO;
 
 /// <summary>
 /// The menus: their buttons on the title, pause and game over dialogs, the options, stats,
@@ -11,11 +10,8 @@ public static partial class SceneBuilder
 {
 	static void buildMenus()
 	{
-		GameObject localization = obj("Localization", null);
-		TextAsset english = new TextAsset();
-		english.name = "English";
-		english.text = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "data", "English.txt"));
-		localization.AddComponent<Localization>().languages = new TextAsset[] { english };
+		// No language table: a key is its own English text, in the English font.
+		obj("Localization", null).AddComponent<Localization>();
 		LocalizedFontSettings fonts = obj("Fonts", null).AddComponent<LocalizedFontSettings>();
 		UILocalizedFont englishFont = new UILocalizedFont();
 		englishFont.language = "English";
@@ -71,15 +67,13 @@ public static partial class SceneBuilder
 		// One price table for the five power-ups, as the gear has: prices[0] buys level 1.
 		int[] powerupPrices = { 250, 500, 1000, 2000, 4000 };
 		for(PowerupsController.PowerupType type = PowerupsController.PowerupType.Boost; type <= PowerupsController.PowerupType.CoinValue; type++) {
-			GameObject powerup = obj(type + "Upgrade", store);
-			powerup.AddComponent<BoxCollider>();
-			PowerupUpgradeBtn btn = powerup.AddComponent<PowerupUpgradeBtn>();
+			PowerupUpgradeBtn btn = tapTarget<PowerupUpgradeBtn>(type + "Upgrade", store);
 			btn.gameController = gameController;
 			btn.powerupType = type;
 			btn.prices = powerupPrices;
 			btn.maxLevel = powerupPrices.Length;
-			btn.uiLabel_level = label(type + "Level", powerup, string.Empty);
-			btn.uiLabel_price = label(type + "Price", powerup, string.Empty);
+			btn.uiLabel_level = label(type + "Level", btn.gameObject, string.Empty);
+			btn.uiLabel_price = label(type + "Price", btn.gameObject, string.Empty);
 		}
 		
 		GameObject iap = menu("IAP", "Coin packs", "iapTweeningFinish", out gameController.uibt_IAP);
@@ -116,12 +110,10 @@ public static partial class SceneBuilder
 	/// </summary>
 	static UISlider slider(string name, GameObject parent, string title, string functionName)
 	{
-		GameObject go = obj(name, parent);
-		go.AddComponent<BoxCollider>();
-		UISlider s = go.AddComponent<UISlider>();
+		UISlider s = tapTarget<UISlider>(name, parent);
 		s.eventReceiver = gameController.gameObject;
 		s.functionName = functionName;
-		label(name + "Label", go, title);
+		label(name + "Label", s.gameObject, title);
 		return s;
 	}
 	
@@ -176,7 +168,7 @@ public static partial class SceneBuilder
 			stamp.AddComponent<UISprite>().spriteName = "stamp";
 			label("StampLabel", stamp, "Stamp " + (i + 1));
 			DialogInfo info = stamp.AddComponent<DialogInfo>();
-			info.uib_Display = scaleTween(stamp, new Vector3(0.01f, 0.01f, 0.01f), Vector3.one, card, finished[i]);
+			info.uib_Display = scaleTween(stamp, new Vector3(0.01f, 0.01f, 0.01f), Vector3.one, 0.25f, card, finished[i]);
 			stamp.GetComponent<TweenScale>().method = UITweener.Method.BounceIn;
 			info.uib_Hide = stamp.AddComponent<UIButtonTween>();
 			info.uib_Hide.tweenTarget = stamp;
@@ -189,15 +181,15 @@ public static partial class SceneBuilder
 		GameObject treasure = obj("Treasure", card);
 		dbc.uiss_Treasure = treasure.AddComponent<UISlicedSprite>();
 		dbc.uiss_Treasure.spriteName = "treasure";
-		dbc.uibt_Treasure = scaleTween(treasure, Vector3.one, new Vector3(1.3f, 1.3f, 1.3f), card, "treasureFinishAnimation");
+		dbc.uibt_Treasure = scaleTween(treasure, Vector3.one, new Vector3(1.3f, 1.3f, 1.3f), 0.25f, card, "treasureFinishAnimation");
 		dbc.ps_smoke = obj("Smoke", treasure).AddComponent<ParticleSystem>();
 		
 		dbc.go_GiftIcon = obj("GiftIcon", card);
 		dbc.uis_bonusIcon = dbc.go_GiftIcon.AddComponent<UISprite>();
-		dbc.uibt_GiftIcon = scaleTween(dbc.go_GiftIcon, new Vector3(0.1f, 0.1f, 0.1f), Vector3.one, null, null);
+		dbc.uibt_GiftIcon = scaleTween(dbc.go_GiftIcon, new Vector3(0.1f, 0.1f, 0.1f), Vector3.one, 0.25f, null, null);
 		dbc.bonusGiftIconName = new string[] { "gift_resurrect", "gift_ahead1000", "gift_ahead2500" };
 		dbc.uiLabel_IncreaseItem = label("IncreaseLabel", card, string.Empty);
-		dbc.uibt_IncreaseItem = scaleTween(dbc.uiLabel_IncreaseItem.gameObject, new Vector3(0.5f, 0.5f, 0.5f), Vector3.one, card, "getBonusGiftTweeningFinish");
+		dbc.uibt_IncreaseItem = scaleTween(dbc.uiLabel_IncreaseItem.gameObject, new Vector3(0.5f, 0.5f, 0.5f), Vector3.one, 0.25f, card, "getBonusGiftTweeningFinish");
 		
 		debugButton("AddDayButton", dbc, dailyBonusDebug.debugdb.addDay);
 		debugButton("ResetDayButton", dbc, dailyBonusDebug.debugdb.resetDay);
@@ -205,28 +197,9 @@ public static partial class SceneBuilder
 		debugButton("TutorialResetButton", dbc, dailyBonusDebug.debugdb.tutorRest);
 	}
 	
-	/// <summary>
-	/// A TweenScale on the object and the UIButtonTween that plays it, calling back at its end.
-	/// </summary>
-	static UIButtonTween scaleTween(GameObject go, Vector3 from, Vector3 to, GameObject receiver, string callback)
-	{
-		TweenScale scale = go.AddComponent<TweenScale>();
-		scale.from = from;
-		scale.to = to;
-		scale.duration = 0.25f;
-		scale.enabled = false;
-		UIButtonTween tween = go.AddComponent<UIButtonTween>();
-		tween.tweenTarget = go;
-		tween.eventReceiver = receiver;
-		tween.callWhenFinished = callback;
-		return tween;
-	}
-	
 	static void debugButton(string name, DailyBonusController dbc, dailyBonusDebug.debugdb type)
 	{
-		GameObject go = obj(name, dbc.gameObject);
-		go.AddComponent<BoxCollider>();
-		dailyBonusDebug debug = go.AddComponent<dailyBonusDebug>();
+		dailyBonusDebug debug = tapTarget<dailyBonusDebug>(name, dbc.gameObject);
 		debug.dbc = dbc;
 		debug.gameController = gameController;
 		debug.ddb = type;

@@ -185,9 +185,7 @@ public static partial class SceneBuilder
 	
 	static void inputButton(string name, GameObject parent, InputController input, InputBtnType type)
 	{
-		GameObject go = obj(name, parent);
-		go.AddComponent<BoxCollider>();
-		InputBtn btn = go.AddComponent<InputBtn>();
+		InputBtn btn = tapTarget<InputBtn>(name, parent);
 		btn.inputController = input;
 		btn.inputBtnType = type;
 	}
@@ -199,15 +197,7 @@ public static partial class SceneBuilder
 	static GameObject dialog(string name, string callback, out UIButtonTween tween)
 	{
 		GameObject go = obj(name, _ui);
-		TweenScale scale = go.AddComponent<TweenScale>();
-		scale.from = new Vector3(0.01f, 0.01f, 0.01f);
-		scale.to = Vector3.one;
-		scale.duration = 0.3f;
-		scale.enabled = false;
-		tween = go.AddComponent<UIButtonTween>();
-		tween.tweenTarget = go;
-		tween.eventReceiver = _dialogEvents.gameObject;
-		tween.callWhenFinished = callback;
+		tween = scaleTween(go, new Vector3(0.01f, 0.01f, 0.01f), Vector3.one, 0.3f, _dialogEvents.gameObject, callback);
 		return go;
 	}
 	

@@ -60,12 +60,7 @@ public static partial class SceneBuilder
 		shop.storeCharacter.audioActivate = clip("click");
 		
 		GameObject panel = obj("UpgradePanel", ui);
-		TweenScale panelScale = panel.AddComponent<TweenScale>();
-		panelScale.from = new Vector3(0.01f, 0.01f, 0.01f);
-		panelScale.to = Vector3.one;
-		panelScale.duration = 0.3f;
-		panelScale.enabled = false;
-		panel.transform.localScale = panelScale.from;
+		panel.transform.localScale = tweenScale(panel, new Vector3(0.01f, 0.01f, 0.01f), Vector3.one, 0.3f).from;
 		shop.upgradeBtnController = new UpgradeBtnController[] {
 			upgradeButton("Helmet", panel, UpgradeBtnController.UtilityType.Helmet),
 			upgradeButton("Boots", panel, UpgradeBtnController.UtilityType.Boots),

@@ -74,6 +74,42 @@ public static partial class SceneBuilder
 		return go;
 	}
 	
+	/// <summary>
+	/// A TweenScale on the object, still until it is played.
+	/// </summary>
+	static TweenScale tweenScale(GameObject go, Vector3 from, Vector3 to, float duration)
+	{
+		TweenScale scale = go.AddComponent<TweenScale>();
+		scale.from = from;
+		scale.to = to;
+		scale.duration = duration;
+		scale.enabled = false;
+		return scale;
+	}
+	
+	/// <summary>
+	/// A TweenScale on the object and the UIButtonTween that plays it, calling back at its end.
+	/// </summary>
+	static UIButtonTween scaleTween(GameObject go, Vector3 from, Vector3 to, float duration, GameObject receiver, string callback)
+	{
+		tweenScale(go, from, to, duration);
+		UIButtonTween tween = go.AddComponent<UIButtonTween>();
+		tween.tweenTarget = go;
+		tween.eventReceiver = receiver;
+		tween.callWhenFinished = callback;
+		return tween;
+	}
+	
+	/// <summary>
+	/// An object that takes taps, with the button component that answers them.
+	/// </summary>
+	static T tapTarget<T>(string name, GameObject parent) where T : Component, new()
+	{
+		GameObject go = obj(name, parent);
+		go.AddComponent<BoxCollider>();
+		return go.AddComponent<T>();
+	}
+	
 	static Material material(string name)
 	{
 		Material m = new Material();

@@ -9,7 +9,7 @@ public class Localization : MonoBehaviour
 	public static Localization instance { get { return _instance; } }
 
 	public string startingLanguage = "English";
-	public TextAsset[] languages;
+	public TextAsset[] languages = new TextAsset[0];
 
 	string _language;
 	readonly Dictionary<string, string> _table = new Dictionary<string, string>();

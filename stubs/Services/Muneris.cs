@@ -2,6 +2,7 @@
 // had here. One global class with its listener interfaces and Message types nested. Purchases
 // answer unpaid: the object named PurchaseController gets onPurchaseFailed. Only a test's own
 // call (paidForTest) makes one succeed. Offers and messages are empty unless a test queues some.
+// LoadTakeover always fails: there is no takeover to give.
 using System.Collections.Generic;
 using UnityEngine;
 
