@@ -66,7 +66,7 @@ public partial class GameController
 	}
 	
 	/// <summary>
-	/// Opens over the store, the character store or the power-ups' one, which stays open beneath.
+	/// Opens over the character store or the power-ups' Store, which stays open beneath.
 	/// </summary>
 	public void showNotEnoughCoinsDialog()
 	{
