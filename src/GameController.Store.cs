@@ -10,12 +10,9 @@ public partial class GameController
 	public GameObject go_notEnoughCoins;
 	public UIButtonTween uibt_notEnoughCoins;
 	
-	// Where the store was opened from, and the camera there, for Back.
-	private gameState _characterStoreOpenedFrom;
+	// The camera where the store was opened from, for Back.
 	private CameraController.cameraMode _cameraModeBeforeStore;
 	private Transform _cameraTargetBeforeStore;
-	// The store that the not-enough-coins pop-up opened over.
-	private gameState _notEnoughCoinsOpenedFrom;
 	
 	/// <summary>
 	/// Listens to the store's purchases; a new player owns the bundle's own character.
@@ -40,7 +37,7 @@ public partial class GameController
 	void openCharacterStore()
 	{
 		if(currentGameState == gameState.characterStore) return;
-		_characterStoreOpenedFrom = currentGameState;
+		_openedFrom[(int)gameState.characterStore] = currentGameState;
 		_cameraModeBeforeStore = cameraController.camMode;
 		_cameraTargetBeforeStore = cameraController.targetTransform;
 		setState(gameState.characterStore);
@@ -49,7 +46,7 @@ public partial class GameController
 	
 	void closeCharacterStore()
 	{
-		setState(_characterStoreOpenedFrom);
+		setState(_openedFrom[(int)gameState.characterStore]);
 		showStateDialog(currentGameState);
 		cameraController.camMode = _cameraModeBeforeStore;
 		cameraController.targetTransform = _cameraTargetBeforeStore;
@@ -71,7 +68,7 @@ public partial class GameController
 	public void showNotEnoughCoinsDialog()
 	{
 		if(currentGameState == gameState.notEnoughCoins) return;
-		_notEnoughCoinsOpenedFrom = currentGameState;
+		_openedFrom[(int)gameState.notEnoughCoins] = currentGameState;
 		currentGameState = gameState.notEnoughCoins;
 		showDialog(go_notEnoughCoins, uibt_notEnoughCoins);
 	}
@@ -81,7 +78,7 @@ public partial class GameController
 	/// </summary>
 	public static void ClosePopUp()
 	{
-		_Instance.currentGameState = _Instance._notEnoughCoinsOpenedFrom;
+		_Instance.currentGameState = _Instance._openedFrom[(int)gameState.notEnoughCoins];
 		hideDialog(_Instance.uibt_notEnoughCoins);
 	}
 	

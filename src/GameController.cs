@@ -89,7 +89,7 @@ public partial class GameController : MonoBehaviour
 	#endregion
 	
 	private static GameController _Instance;
-	// The state each dialog was opened from, where its Back goes.
+	// The state each dialog, store and pop-up was opened from, where its Back or close goes.
 	private gameState[] _openedFrom = new gameState[Enum.GetValues(typeof(gameState)).Length];
 	private float _score;
 	private float _lastDistance;
