@@ -177,19 +177,16 @@ public static partial class SceneBuilder
 	/// </summary>
 	static UpgradeBtnController upgradeButton(string piece, GameObject panel, UpgradeBtnController.UtilityType type)
 	{
-		GameObject go = obj(piece + "Upgrade", panel);
-		go.AddComponent<BoxCollider>();
-		UpgradeBtnController btn = go.AddComponent<UpgradeBtnController>();
+		UpgradeBtnController btn = tapTarget<UpgradeBtnController>(piece + "Upgrade", panel);
 		btn.gameController = gameController;
 		btn.utilityType = type;
 		btn.prices = new int[] { 500, 1000, 2000, 4000, 8000 };
 		btn.maxLevel = btn.prices.Length;
-		btn.uiLabel_level = label(piece + "Level", go, string.Empty);
-		btn.uiLabel_price = label(piece + "Price", go, string.Empty);
-		GameObject equip = obj(piece + "Equip", panel);
-		equip.AddComponent<BoxCollider>();
-		equip.AddComponent<UpgradeEquipBtn>().upgradeBtnController = btn;
-		btn.uiLabel_equip = label(piece + "EquipLabel", equip, string.Empty);
+		btn.uiLabel_level = label(piece + "Level", btn.gameObject, string.Empty);
+		btn.uiLabel_price = label(piece + "Price", btn.gameObject, string.Empty);
+		UpgradeEquipBtn equip = tapTarget<UpgradeEquipBtn>(piece + "Equip", panel);
+		equip.upgradeBtnController = btn;
+		btn.uiLabel_equip = label(piece + "EquipLabel", equip.gameObject, string.Empty);
 		return btn;
 	}
 }
