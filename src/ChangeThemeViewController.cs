@@ -53,7 +53,9 @@ public class ChangeThemeViewController : MonoBehaviour
 		
 		void startDoterLineAnimation(int currentTheme)
 		{
-			// Restarts the dot sweep from the first dot whenever the map is updated.
+			// Restarts the dot sweep from the first dot whenever the map is updated, stopping the
+			// sweep already running so that only one loop advances the dots.
+			CancelInvoke("doterLineAnimation");
 			_currentDot = 0;
 			_currentTheme = currentTheme;
 			setMapDoterLine();
@@ -78,7 +80,7 @@ public class ChangeThemeViewController : MonoBehaviour
 			{
 				_currentDot = 0; 
 			}
-			// Reschedules itself; only CancelInvoke in resetMap stops the loop.
+			// Reschedules itself; only CancelInvoke in resetMap or a new sweep stops the loop.
 			Invoke("doterLineAnimation",0.1f);		
 		}
 		

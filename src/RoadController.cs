@@ -127,6 +127,7 @@ public class RoadController : MonoBehaviour {
         }
         _totalCreatedCells = 0;
         _totalCellsSinceLastThemeChange = 0;
+        _newThemeRespite = 0;
         // With the tutorial on, the counter starts at -25 so the tutorial message cells at -20,
         // -10 and -2 come before any unlock counting begins at 0.
         _createdCells = tutorialEnabled ? -25 : 0;

@@ -143,6 +143,10 @@ public class ContinueTests
 		Assert.Same(road.roadThemes[1], completed);
 		Assert.Equal(1, road.roadThemesIndex);
 		Assert.Contains("label MapLabel: Desert", Game.Type("screen"));
+		// Updated again, the map restarts its dots' sweep, one dot a tenth of a second.
+		gc.changeThemeViewController.updateMap(1);
+		Game.Type("wait 0.13");
+		Assert.Equal(2, gc.changeThemeViewController.themeDoterLine[1].doterLine.Count(d => d.active));
 		WaitUntil(() => !gc.go_map.active, 10f);
 		Assert.False(gc.isShowingMap);
 
@@ -159,6 +163,22 @@ public class ContinueTests
 		Assert.Equal(RoadController.themeChangeStates.NONE, road.themeChangeState);
 		Assert.Equal(CameraController.cameraMode.game, gc.cameraController.camMode);
 		Assert.Equal(GameController.gameState.playing, gc.currentGameState);
+	}
+
+	[Fact]
+	public void RestartRightAfterATunnelsExitLaysTheOpeningOfTheFirstThemeWithNoTileOfTheOther()
+	{
+		StartRun();
+		gc.globalSettings.numCellsToSwitchTheme = 15;
+		Game.Type("tilt 0.6");
+		WaitUntil(() => gc.road.roadThemesIndex == 1 && gc.road.themeChangeState == RoadController.themeChangeStates.NONE, 40f);
+		runner.killPlayer(PlayerController.playerCollisionResult.hitBomb);
+		Game.Type("wait 1.5\ntap NoThanksButton\nwait 1\ntap MissionReportOK\nwait 1\ntap RestartButton\nwait 1");
+
+		Assert.Empty(Engine.errors);
+		Assert.Equal(GameController.gameState.playing, gc.currentGameState);
+		Assert.Equal(RoadCell.cellType.Opening_Tile, gc.road.roadCells[0].type);
+		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType(typeof(Transform)), t => t.name.StartsWith("Desert"));
 	}
 
 	[Fact]
