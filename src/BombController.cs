@@ -12,6 +12,10 @@ public class BombController : MonoBehaviour {
 		audio.volume = PlayerData.settingsSoundVolume;
 	}
 	
+	void OnDestroy () {
+		PlayerController.PlayerEvent -= playerEvent;
+	}
+	
 	// Update is called once per frame
 	void Update () {
 		if(renderer.isVisible)

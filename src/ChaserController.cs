@@ -60,8 +60,7 @@ public class ChaserController : MonoBehaviour
 	
 	#region CORE
 	/// <summary>
-	/// Subscribes to the static player event without unsubscribing, so this handler outlives the
-	/// object unless it is removed elsewhere.
+	/// Subscribes to the static player event, which OnDestroy leaves.
 	/// </summary>
 	void Start () 
 	{
@@ -71,6 +70,11 @@ public class ChaserController : MonoBehaviour
 		audio.volume = PlayerData.settingsSoundVolume;
 		
 		
+	}
+	
+	void OnDestroy () 
+	{
+		PlayerController.PlayerEvent -= playerEvent;
 	}
 	
 	void Update () 

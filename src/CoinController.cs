@@ -27,6 +27,11 @@ public class CoinController : MonoBehaviour
 		CoinsController.CoinControllerEvent += CoinControllerEvent;
 	}
 	
+	void OnDestroy () {
+		PlayerController.PlayerEvent -= playerEvent;
+		CoinsController.CoinControllerEvent -= CoinControllerEvent;
+	}
+	
 	// Update is called once per frame
 	void Update () {
 		if(renderer.isVisible)

@@ -108,6 +108,11 @@ public class CoinsController : MonoBehaviour
 		PlayerData.OnSoundVolumeChanged += onSoundVolumeChanged;
 		audio.volume = PlayerData.settingsSoundVolume;
 	}
+	
+	void OnDestroy () {
+		CoinController.CoinEvent -= coinEvent;
+		PlayerData.OnSoundVolumeChanged -= onSoundVolumeChanged;
+	}
 
 	void onSoundVolumeChanged(float v)
 	{

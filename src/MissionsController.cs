@@ -127,6 +127,10 @@ public class MissionsController : MonoBehaviour {
 		
 	}
 	
+	void OnDestroy () {
+		PlayerData.OnSoundVolumeChanged -= onSoundVolumeChanged;
+	}
+	
 	public void checkNonGameplayMissions()
 	{
 		if(!Char3

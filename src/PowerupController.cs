@@ -13,12 +13,17 @@ public class PowerupController : MonoBehaviour {
 	{
 		// Random yaw so placed pickups do not all face the same way.
 		transform.rotation = Quaternion.Euler(0,UnityEngine.Random.Range(0f,360f),0);
-		// Static event subscriptions are never removed here, so a destroyed instance stays
-		// referenced by the handler.
+		// Static event subscriptions, removed in OnDestroy.
 		PlayerController.PlayerEvent += playerEvent;
 		PlayerData.OnSoundVolumeChanged += onSoundVolumeChanged;
 		_powerupsController = (PowerupsController) FindObjectOfType(typeof(PowerupsController));
 		audio.volume = PlayerData.settingsSoundVolume;
+	}
+	
+	void OnDestroy ()
+	{
+		PlayerController.PlayerEvent -= playerEvent;
+		PlayerData.OnSoundVolumeChanged -= onSoundVolumeChanged;
 	}
 	
 	void onSoundVolumeChanged(float v)

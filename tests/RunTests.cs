@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -76,6 +77,14 @@ public class RunTests
 		Game.Type("tap RestartButton\nwait 1");
 		Assert.Equal(GameController.gameState.playing, game.currentGameState);
 		Assert.True(runner.distanceTravelled < 30);
+
+		// Unloaded, as on a reload, the scene's objects leave no handler on the static events.
+		Engine.Unload();
+		foreach (Type t in typeof(GameStart).Assembly.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (f.GetValue(null) is Delegate d)
+					Assert.All(d.GetInvocationList(), h => Assert.False(h.Target is UnityEngine.Object o && !o, t + "." + f.Name));
+		PlayerData.settingsSoundVolume = 0.5f;
 	}
 
 	[Fact]
