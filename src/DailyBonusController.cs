@@ -44,8 +44,8 @@ public class DailyBonusController : MonoBehaviour
 	public void checkGetStamp(){	
 		
 		// The stored time string is parsed back with DateTime.Parse, so it must keep the format
-		// that ToString wrote.
-		float distanceFromNow = (float)(System.DateTime.Parse(PlayerData.nextCollectStampTime) - TimeManager.GetCurrentDateTime()).TotalSeconds;
+		// that ToString wrote, in the invariant culture whatever the device's locale.
+		float distanceFromNow = (float)(System.DateTime.Parse(PlayerData.nextCollectStampTime, System.Globalization.CultureInfo.InvariantCulture) - TimeManager.GetCurrentDateTime()).TotalSeconds;
 		
 		if(distanceFromNow <= 0 )
 			addStamp();
@@ -57,8 +57,8 @@ public class DailyBonusController : MonoBehaviour
 		if(PlayerData.numCollectedStamp < 3){
 			FlurryController.LogEvent("Stamp Collection - Got a Stamp");
 			PlayerData.numCollectedStamp++;
-			// The next stamp becomes due 88640 seconds from now.
-			PlayerData.nextCollectStampTime = TimeManager.GetTargetDateTime(88640).ToString();
+			// The next stamp becomes due a day, 86400 seconds, from now.
+			PlayerData.nextCollectStampTime = TimeManager.GetTargetDateTime(86400).ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		for(int i=0; i<dialogInfo_Stamp.Length; i++){
@@ -138,8 +138,9 @@ public class DailyBonusController : MonoBehaviour
 		ps_smoke.emissionRate = 40;
 		
 		// The reward is granted here, before the reveal delays, so it is kept even if the sequence
-		// stops early.
+		// stops early; the stamps are spent with it, so that no second gift follows.
 		genBonus();
+		PlayerData.numCollectedStamp = 0;
 		
 		yield return new WaitForSeconds(0.25f);
 		
@@ -195,7 +196,7 @@ public class DailyBonusController : MonoBehaviour
 	
 		
 	private void resetAll(){
-		// The stamp count resets only after the whole animation ends.
+		// The page is set up afresh only after the whole animation ends.
 		PlayerData.numCollectedStamp = 0;
 		_isPlayingGetBonusAnimation = false;
 		uiLabel_IncreaseItem.enabled = false;

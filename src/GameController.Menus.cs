@@ -110,7 +110,7 @@ public partial class GameController
 	{
 		if(PlayerData.firstTimeLoginDate == string.Empty)
 		{
-			PlayerData.firstTimeLoginDate = TimeManager.GetCurrentDateTime().ToString();
+			PlayerData.firstTimeLoginDate = TimeManager.GetCurrentDateTime().ToString(System.Globalization.CultureInfo.InvariantCulture);
 			PlayerData.nextCollectStampTime = PlayerData.firstTimeLoginDate;
 		}
 		Muneris.CheckMessages(new MunerisMessageDelegate());

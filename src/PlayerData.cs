@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -185,10 +186,9 @@ public static class PlayerData{
 		get {
 			if(PlayerPrefs.HasKey("settingsSensitivity"))
 			{
-				// float.Parse uses the current culture, and so does value.ToString in the setter;
-				// a save written under a comma-decimal locale and read under a dot-decimal one
-				// parses wrongly or throws.
-				return float.Parse(Decrypt(PlayerPrefs.GetString("settingsSensitivity")));
+				// Written and read in the invariant culture, so a save reads the same whatever the
+				// device's locale.
+				return float.Parse(Decrypt(PlayerPrefs.GetString("settingsSensitivity")), CultureInfo.InvariantCulture);
 			}
 			else {
 				// Sensitivity defaults to 1, which makes InputController's swipe threshold 1 - 1 =
@@ -197,7 +197,7 @@ public static class PlayerData{
 			}
 		}
 		set {
-			PlayerPrefs.SetString("settingsSensitivity",Encrypt(value.ToString()));
+			PlayerPrefs.SetString("settingsSensitivity",Encrypt(value.ToString(CultureInfo.InvariantCulture)));
 			PlayerPrefs.Save();
 		}
 	}
@@ -208,14 +208,14 @@ public static class PlayerData{
 		get {
 			if(PlayerPrefs.HasKey("settingsSoundVolume"))
 			{
-				return float.Parse(Decrypt(PlayerPrefs.GetString("settingsSoundVolume")));
+				return float.Parse(Decrypt(PlayerPrefs.GetString("settingsSoundVolume")), CultureInfo.InvariantCulture);
 			}
 			else {
 				return 1f;
 			}
 		}
 		set {
-			PlayerPrefs.SetString("settingsSoundVolume",Encrypt(value.ToString()));
+			PlayerPrefs.SetString("settingsSoundVolume",Encrypt(value.ToString(CultureInfo.InvariantCulture)));
 			PlayerPrefs.Save();
 			
 			// Listeners are notified only after the new volume is saved, so a handler that reads
@@ -232,14 +232,14 @@ public static class PlayerData{
 		get {
 			if(PlayerPrefs.HasKey("settingsMusicVolume"))
 			{
-				return float.Parse(Decrypt(PlayerPrefs.GetString("settingsMusicVolume")));
+				return float.Parse(Decrypt(PlayerPrefs.GetString("settingsMusicVolume")), CultureInfo.InvariantCulture);
 			}
 			else {
 				return 1f;
 			}
 		}
 		set {
-			PlayerPrefs.SetString("settingsMusicVolume",Encrypt(value.ToString()));
+			PlayerPrefs.SetString("settingsMusicVolume",Encrypt(value.ToString(CultureInfo.InvariantCulture)));
 			PlayerPrefs.Save();
 		}
 	}
@@ -249,7 +249,7 @@ public static class PlayerData{
 		get {
 			if(PlayerPrefs.HasKey("currentRoadTutorialProgress"))
 			{
-				return Int32.Parse(Decrypt(PlayerPrefs.GetString("currentRoadTutorialProgress")));
+				return Int32.Parse(Decrypt(PlayerPrefs.GetString("currentRoadTutorialProgress")), CultureInfo.InvariantCulture);
 			}
 			else {
 				// A value of -1 means the tutorial has not started, so index 0 stays free for the
@@ -258,7 +258,7 @@ public static class PlayerData{
 			}
 		}
 		set {
-			PlayerPrefs.SetString("currentRoadTutorialProgress",Encrypt(value.ToString()));
+			PlayerPrefs.SetString("currentRoadTutorialProgress",Encrypt(value.ToString(CultureInfo.InvariantCulture)));
 			PlayerPrefs.Save();
 		}
 	}

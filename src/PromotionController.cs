@@ -24,7 +24,7 @@ public class PromotionController : MonoBehaviour {
 	{
 		// Throws FormatException if the stored stamp cannot be parsed; a negative value means the
 		// stamp has passed.
-		float timeLeft = (float)(DateTime.Parse(PlayerData.nextCollectStampTime) - TimeManager.GetCurrentDateTime()).TotalSeconds;
+		float timeLeft = (float)(DateTime.Parse(PlayerData.nextCollectStampTime, System.Globalization.CultureInfo.InvariantCulture) - TimeManager.GetCurrentDateTime()).TotalSeconds;
 		if(timeLeft < 0)
 		{
 		}

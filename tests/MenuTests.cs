@@ -151,7 +151,10 @@ public class MenuTests
 	{
 		Game.FreshPrefs();
 		StartGame();
-		Game.Type("tap OptionsButton\nwait 0.5\nslide SoundVolumeSlider 0\ntap OptionsBack\nwait 0.5");
+		// Saved under a comma-decimal culture with its own minus sign, settings read back the same under another.
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("sv-SE");
+		Game.Type("tap OptionsButton\nwait 0.5\nslide SoundVolumeSlider 0\nslide SensitivitySlider 0.4\ntap OptionsBack\nwait 0.5"
+			+ "\ntap DailyBonusButton\nwait 0.5\ntap TutorialResetButton\ntap DailyBonusBack\nwait 0.5");
 		Assert.Equal(0f, Game.Find<CoinsController>().audio.volume);
 		PowerupController[] powerups = Object.FindObjectsOfType(typeof(PowerupController)).Cast<PowerupController>().ToArray();
 		Assert.NotEmpty(powerups);
@@ -159,7 +162,10 @@ public class MenuTests
 		Assert.Equal(0f, game.missionsController.audio.volume);
 
 		Game.Start(keepPrefs: true);
-		Assert.Contains("slider SoundVolumeSlider: 0.00", Game.Type("tap OptionsButton\nwait 0.5\nscreen"));
+		string options = Game.Type("tap OptionsButton\nwait 0.5\nscreen");
+		Assert.Contains("slider SoundVolumeSlider: 0.00", options);
+		Assert.Contains("slider SensitivitySlider: 0.40", options);
+		Assert.Equal(-1, PlayerData.currentRoadTutorialProgress);
 		Assert.Equal(0f, Game.Find<CoinsController>().audio.volume);
 	}
 
@@ -222,6 +228,8 @@ public class MenuTests
 		Game.FreshPrefs();
 		StartGame();
 		DailyBonusController card = game.dailyBonusController;
+		// The first stamp's time, saved under one culture, is read under another.
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
 		Game.Type("tap DailyBonusButton\nwait 0.5");
 		Assert.Equal(1, PlayerData.numCollectedStamp);
 		Assert.True(card.dialogInfo_Stamp[0].gameObject.active);
