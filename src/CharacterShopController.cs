@@ -545,6 +545,7 @@ public class CharacterShopController : MonoBehaviour
 		if (page >= characterStoreTutorData.Length)
 		{
 			tutor_UI.SetActiveRecursively(false);
+			tutor_Cam.enabled = false;
 			PlayerData.isFirstTimeInCharStore = false;
 			return;
 		}

@@ -120,6 +120,7 @@ public class FacebookRankingController : MonoBehaviour {
 		// Removes from the end so the indexes stay aligned with _scoreInfo, which needs at least
 		// as many entries as there are rows.
 		for(int i = _go_GenedBtn.Count-1; i >= 0; i--){
+			Destroy(_go_GenedBtn[i].GetComponent<FacebookBtnInfo>().uiTexture_UserPic.material);
 			Destroy(_go_GenedBtn[i]);
 			_go_GenedBtn.RemoveAt(i);
 			if(_facebookUserMap.ContainsKey(_scoreInfo[i].fbID))
