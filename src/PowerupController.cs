@@ -60,7 +60,9 @@ public class PowerupController : MonoBehaviour {
 				// pass without a state change is missed.
 				if(Vector3.Distance(transform.position,playerPos) < .5f)
 				{					
-					// Collected powerup
+					// Collected powerup; its cell no longer holds it, so releasing the cell later
+					// leaves the type free to be placed elsewhere.
+					player.currentCell.powerupType = PowerupsController.PowerupType.NONE;
 					_powerupsController.powerupCollected(powerupType);
 					
 					if(audioCollectBonus != null && audio != null)

@@ -176,7 +176,8 @@ public class RoadController : MonoBehaviour {
             // Waits 2 seconds after announcing the new theme before the tunnel exit may be built,
             // so more interior cells keep coming meanwhile.
             yield return new WaitForSeconds(2f);
-            themeChangeState = themeChangeStates.createTunnelExit;
+            // A reset meanwhile has ended the theme change, and the next run builds no exit.
+            if(themeChangeState == themeChangeStates.switchThemes) themeChangeState = themeChangeStates.createTunnelExit;
         }
         
         yield return null;

@@ -69,6 +69,20 @@ public class ContinueTests
 	}
 
 	[Fact]
+	public void PowerupPlacedAgainBeforeItsLastCellIsReleasedStaysOnTheRoad()
+	{
+		StartRun(() => PlayerData.powerupBoost = 1);
+		gc.globalSettings.powerupAppearChance = 1f;
+		Game.Type("tilt 0.6");
+		WaitUntil(() => runner.isBoosting, 20f);
+		RoadCell takenOn = runner.currentCell;
+		for (int i = 0; i < 100 && !gc.powerups.isActive(PowerupsController.PowerupType.Boost); i++) gc.road.createRandomCell();
+		Assert.True(gc.powerups.isActive(PowerupsController.PowerupType.Boost));
+		WaitUntil(() => !takenOn.inUse, 5f);
+		Assert.True(gc.powerups.isActive(PowerupsController.PowerupType.Boost));
+	}
+
+	[Fact]
 	public void RightAnswerContinuesWhereTheRunnerFellInvisibleForAWhile()
 	{
 		StartRun();
@@ -179,6 +193,18 @@ public class ContinueTests
 		Assert.Equal(GameController.gameState.playing, gc.currentGameState);
 		Assert.Equal(RoadCell.cellType.Opening_Tile, gc.road.roadCells[0].type);
 		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType(typeof(Transform)), t => t.name.StartsWith("Desert"));
+	}
+
+	[Fact]
+	public void RunLeftWhileTheMapShowsStartsTheNextWithNoTunnel()
+	{
+		StartRun();
+		gc.globalSettings.numCellsToSwitchTheme = 15;
+		Game.Type("tilt 0.6");
+		WaitUntil(() => gc.isShowingMap, 30f);
+		gc.globalSettings.numCellsToSwitchTheme = 1000;
+		Game.Type("tap PauseButton\ntap MainMenuButton\nwait 0.5\ntap StartButton\nwait 2.5");
+		Assert.DoesNotContain(gc.road.roadCells, c => c.inUse && c.type == RoadCell.cellType.I_Tile_Tunnel);
 	}
 
 	[Fact]
