@@ -39,6 +39,9 @@ public class DailyBonusController : MonoBehaviour
 		go_GiftIcon.SetActiveRecursively(false);
 		
 		uiss_Treasure.color = new Color(1f,1f,1f,1f);	
+		// A gift sequence cut off when the card was left is not taken up again.
+		_isPlayingGetBonusAnimation = false;
+		gettingBonus = false;
 	}
 	
 	public void checkGetStamp(){	
@@ -158,6 +161,8 @@ public class DailyBonusController : MonoBehaviour
 	}
 	
 	public void getBonusGiftTweeningFinish(){
+		// As with the treasure, only a pending bonus ends its sequence.
+		if(!gettingBonus) return ;
 		base.StartCoroutine("finishGetBonusProcess");
 	}
 	

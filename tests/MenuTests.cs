@@ -248,6 +248,12 @@ public class MenuTests
 		Assert.Equal(1, PlayerData.utilsResurrect + PlayerData.utilsAhead1000 + PlayerData.utilsAhead2500);
 		Assert.Equal(0, PlayerData.numCollectedStamp);
 		Assert.True(card.dialogInfo_Stamp.All(s => !s.gameObject.active));
+
+		// Left while its gift shows, the card takes the next day's stamp as a stamp, not as a second gift.
+		Game.Type("tap AddDayButton\nwait 0.5\ntap AddDayButton\nwait 0.5\ntap AddDayButton\nwait 3\ntap DailyBonusBack\nwait 1"
+			+ "\ntap DailyBonusButton\nwait 0.5\ntap AddDayButton\nwait 4");
+		Assert.Equal(2, PlayerData.utilsResurrect + PlayerData.utilsAhead1000 + PlayerData.utilsAhead2500);
+		Assert.Equal(1, PlayerData.numCollectedStamp);
 		Assert.Empty(Engine.errors);
 	}
 }
