@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -39,15 +40,20 @@ public static class Game
 		// The game formats numbers by the culture; the tests read them as the invariant one writes.
 		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		Engine.Unload();
-		foreach (Type t in typeof(GameStart).Assembly.GetTypes())
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+		foreach (FieldInfo f in StaticEvents()) f.SetValue(null, null);
 		if (keepPrefs || _prepared) PlayerPrefs.Load();
 		else FreshPrefs();
 		_prepared = false;
 		UnityEngine.Random.seed = seed;
 		SceneBuilder.Build();
 		RoadTutorialController.LatestTutorialTriggered = PlayerData.currentRoadTutorialProgress;
+	}
+
+	/// <summary>The game's static delegate fields: its static events among them.</summary>
+	public static IEnumerable<FieldInfo> StaticEvents()
+	{
+		return typeof(GameStart).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			.Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType));
 	}
 
 	/// <summary>Types the commands, one a line, and returns what the console printed.</summary>

@@ -80,10 +80,9 @@ public class RunTests
 
 		// Unloaded, as on a reload, the scene's objects leave no handler on the static events.
 		Engine.Unload();
-		foreach (Type t in typeof(GameStart).Assembly.GetTypes())
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (f.GetValue(null) is Delegate d)
-					Assert.All(d.GetInvocationList(), h => Assert.False(h.Target is UnityEngine.Object o && !o, t + "." + f.Name));
+		foreach (FieldInfo f in Game.StaticEvents())
+			if (f.GetValue(null) is Delegate d)
+				Assert.All(d.GetInvocationList(), h => Assert.False(h.Target is UnityEngine.Object o && !o, f.DeclaringType + "." + f.Name));
 		PlayerData.settingsSoundVolume = 0.5f;
 	}
 
