@@ -81,7 +81,7 @@ public class DailyBonusController : MonoBehaviour
 			FlurryController.LogEvent("Stamp Collection - Completed a Collection");
 			gettingBonus = true;
 			// Started by name, so the string must match the coroutine's method name.
-			base.StartCoroutine("getBonusAnimation");
+			StartCoroutine("getBonusAnimation");
 		}	
 	}
 	
@@ -133,7 +133,7 @@ public class DailyBonusController : MonoBehaviour
 		// to the particles.
 		if(!gettingBonus) return ;
 		
-		base.StartCoroutine("treasureParticle");
+		StartCoroutine("treasureParticle");
 		
 	}
 	
@@ -163,7 +163,7 @@ public class DailyBonusController : MonoBehaviour
 	public void getBonusGiftTweeningFinish(){
 		// As with the treasure, only a pending bonus ends its sequence.
 		if(!gettingBonus) return ;
-		base.StartCoroutine("finishGetBonusProcess");
+		StartCoroutine("finishGetBonusProcess");
 	}
 	
 	private IEnumerator finishGetBonusProcess(){
