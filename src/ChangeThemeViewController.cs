@@ -69,7 +69,6 @@ public class ChangeThemeViewController : MonoBehaviour
 		/// </summary>
 		void doterLineAnimation()
 		{
-			var numOfLines = themeDoterLine[_currentTheme].doterLine.Count;
 			_currentDoterLine = themeDoterLine[_currentTheme];
 			for(int i=0; i<_currentDoterLine.doterLine.Count;i++)
 			{
