@@ -732,8 +732,7 @@ public static class PlayerData{
 			{
 				// Enum.Parse throws on a name that is no longer in playerCharacters, so renaming
 				// or removing a character breaks this read for players who had it selected.
-				int index = (int)Enum.Parse(typeof(PlayerController.playerCharacters),Decrypt(PlayerPrefs.GetString("currentCharacter")));
-				return (PlayerController.playerCharacters)index;
+				return (PlayerController.playerCharacters)Enum.Parse(typeof(PlayerController.playerCharacters),Decrypt(PlayerPrefs.GetString("currentCharacter")));
 			}
 			else {
 				// With no saved character, the scene's owned character is used, so
