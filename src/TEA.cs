@@ -118,8 +118,8 @@ public sealed class TEA : iTEA
 	// -----------------------------------------------------------------------------------
 	private void code(uint[] v, uint[] k)
 	{
-		uint v0 = (uint)v[0];
-		uint v1 = (uint)v[1];
+		uint v0 = v[0];
+		uint v1 = v[1];
 		uint sum = 0;
 		uint delta = 0x9e3779b9;
 		// The final value of sum after all rounds.
@@ -127,28 +127,28 @@ public sealed class TEA : iTEA
 		
 		while (sum != other)
 		{
-			v0 = (uint)(v0 + (((v1<<4) ^ (v1>>5)) + v1 ^ sum + k[sum & 3]));
-			sum = (uint)(sum + delta);
-			v1 = (uint)(v1 + (((v0<<4)^ (v0>>5)) + v0 ^ sum + k[((sum>>11) & 03)]));
+			v0 = v0 + (((v1<<4) ^ (v1>>5)) + v1 ^ sum + k[sum & 3]);
+			sum = sum + delta;
+			v1 = v1 + (((v0<<4)^ (v0>>5)) + v0 ^ sum + k[((sum>>11) & 03)]);
 		}
-		v[0] = (uint)v0;
-		v[1] = (uint)v1;
+		v[0] = v0;
+		v[1] = v1;
 	}
 	private void decode(uint[] v, uint[] k)
 	{
-		uint v0 = (uint)v[0];
-		uint v1 = (uint)v[1];
+		uint v0 = v[0];
+		uint v1 = v[1];
 		uint delta = 0x9e3779b9;
-		uint sum=(uint)(delta<<3);
+		uint sum=(delta<<3);
 		
 		while (sum > 0)
 		{
-			v1 = (uint)(v1 - (((v0<<4)^ (v0>>5)) + v0 ^ sum + k[((sum>>11) & 03)]));
-			sum = (uint)(sum - delta);
-			v0 = (uint)(v0 - (((v1<<4) ^ (v1>>5)) + v1 ^ sum + k[sum & 3]));
+			v1 = v1 - (((v0<<4)^ (v0>>5)) + v0 ^ sum + k[((sum>>11) & 03)]);
+			sum = sum - delta;
+			v0 = v0 - (((v1<<4) ^ (v1>>5)) + v1 ^ sum + k[sum & 3]);
 		}
-		v[0] = (uint)v0;
-		v[1] = (uint)v1;
+		v[0] = v0;
+		v[1] = v1;
 	}
 	// Helper conversion functions.
 	private string ConvertUIntToString(uint Input)
