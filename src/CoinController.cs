@@ -74,7 +74,7 @@ public class CoinController : MonoBehaviour
 					collectDistance *= 1.16f;	
 				}
 				Vector3 pos;
-				float ca;
+				float sqrDistance;
 				float dis = 0;
 				// Tests sample points along the player at offsets 0 and 0.5 behind the root, since
 				// i starts at 1 and i = 3 reuses 0.5. The first hit ends the loop.
@@ -93,15 +93,15 @@ public class CoinController : MonoBehaviour
 						dis = 0.5f;	
 					}
 					pos = player.rootTransform.position - player.transform.forward*dis;
-					ca = Vector3.SqrMagnitude(transform.position - pos);
+					sqrDistance = Vector3.SqrMagnitude(transform.position - pos);
 					
 					// Within about 2.8 units (squared 8), a magnet pulls the coin toward the
 					// player each frame.
-					if(player.magnetActive && ca < 8)
+					if(player.magnetActive && sqrDistance < 8)
 					{
 						transform.position = Vector3.Slerp(transform.position,player.rootTransform.position ,Time.deltaTime * 18);	
 					}				
-					if(ca < collectDistance)
+					if(sqrDistance < collectDistance)
 					{	
 						// The coin is hidden rather than destroyed, so the pooled set can be shown
 						// again later.
