@@ -103,7 +103,7 @@ public class PowerupsController : MonoBehaviour {
 					if(cell.coinObject == null && cell.bombObject == null)
 					{
 						// Place powerup
-						placePowerup(t, cell.mesh.transform.position + (Vector3.up * 2f));
+						placePowerup(t, cell.mesh.transform.position + (Vector3.up * PlayerController.runHeight));
 						cell.powerupType = t;
 					}
 				}
