@@ -5,7 +5,7 @@ using UnityEngine;
 /// Holds tutorial progress in static fields; it is written to player data only when
 /// SaveTutorialsDone is called.
 /// </summary>
-public class RoadTutorialController : object
+public class RoadTutorialController
 {
 
 	public static event Action<int, RoadCell.cellDirection> OnRoadTutorialTriggered;
