@@ -13,8 +13,8 @@ public class RoadTests
 	RoadCell current;
 	readonly List<RoadCell.cellType> walked = new List<RoadCell.cellType>();
 
-	/// <summary>Starts the road on the seed; without RoadController's T-junction mend, seed 5's
-	/// branches loop and marking the one not taken overflows the stack.</summary>
+	/// <summary>Starts the road on seed 5, whose T-junction's branches, were they to loop, would
+	/// overflow the stack when the one not taken is marked.</summary>
 	void StartRoad()
 	{
 		Game.Start(seed: 5);
